@@ -57,7 +57,7 @@ namespace TelteTia
             bmp.Save(tmp[0] + "\\attfile.bmp");
             attFileSrc = tmp[0] + "\\attfile.bmp";
             
-            bmp = TelteTia.Properties.Resources.folder;
+            bmp = global::TelteTia.Properties.Resources.folder;
             bmp.Save(tmp[0] + "\\attfolder.bmp");
             attFolderSrc = tmp[0] + "\\attfolder.bmp";
             
@@ -459,8 +459,8 @@ namespace TelteTia
                                 }
                                 link = link.Replace("web.php/1", "link.php");
                                 
-                                this.mMail.HTMLBody = string.Format(TelteTia.SCSglobals.linkTmp, WebUtility.HtmlEncode(link + "&SCSUpdate=true"), WebUtility.HtmlEncode(this.imgSrc), WebUtility.HtmlEncode(fname), WebUtility.HtmlEncode(TelteTia.SCSglobals.convertFileSize(fsize)))
-                                    + TelteTia.SCSglobals.SCSLinkFooter + this.mMail.HTMLBody;
+                                this.mMail.HTMLBody = string.Format(global::TelteTia.SCSglobals.linkTmp, WebUtility.HtmlEncode(link + "&SCSUpdate=true"), WebUtility.HtmlEncode(this.imgSrc), WebUtility.HtmlEncode(fname), WebUtility.HtmlEncode(global::TelteTia.SCSglobals.convertFileSize(fsize)))
+                                    + global::TelteTia.SCSglobals.SCSLinkFooter + this.mMail.HTMLBody;
                             }
                         }
                         else if (result["retCode"].ToString() == "22") {
@@ -581,8 +581,8 @@ namespace TelteTia
                             object estLink;
                             if (result.TryGetValue("link", out estLink)) {
                                 SCSglobals.linkInfo linkObj = objSerial.ConvertToType<SCSglobals.linkInfo>(estLink);
-                                this.mMail.HTMLBody = string.Format(TelteTia.SCSglobals.linkTmp, WebUtility.HtmlEncode(linkObj.url + "&SCSUpdate=true"), WebUtility.HtmlEncode(this.imgSrc), WebUtility.HtmlEncode(fname), WebUtility.HtmlEncode(TelteTia.SCSglobals.convertFileSize(fsize)))
-                                    + TelteTia.SCSglobals.SCSLinkFooter + this.mMail.HTMLBody;
+                                this.mMail.HTMLBody = string.Format(global::TelteTia.SCSglobals.linkTmp, WebUtility.HtmlEncode(linkObj.url + "&SCSUpdate=true"), WebUtility.HtmlEncode(this.imgSrc), WebUtility.HtmlEncode(fname), WebUtility.HtmlEncode(global::TelteTia.SCSglobals.convertFileSize(fsize)))
+                                    + global::TelteTia.SCSglobals.SCSLinkFooter + this.mMail.HTMLBody;
                                 this.Close();
                             }
                         }

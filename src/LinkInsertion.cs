@@ -45,11 +45,11 @@ namespace TelteTia
             String path = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Microsoft_Corporation");
             String[] dir = System.IO.Directory.GetDirectories(path, "TelteTia.*");
 
-            Bitmap b = TelteTia.Properties.Resources.file;
+            Bitmap b = global::TelteTia.Properties.Resources.file;
             b.Save(dir[0] + "\\attfile.bmp");
             attFileSrc = dir[0] + "\\attfile.bmp";
 
-            b = TelteTia.Properties.Resources.folder;
+            b = global::TelteTia.Properties.Resources.folder;
             b.Save(dir[0] + "\\attfolder.bmp");
             attFolderSrc = dir[0] + "\\attfolder.bmp";
 

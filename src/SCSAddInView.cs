@@ -1070,6 +1070,85 @@ namespace Microsoft.Office.Core
        /// </summary>
        object Context { [DispId(2)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
     }    
+
+    #region MsoControlType, MsoBarPosition, MsoButtonStyle
+    [TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoControlType")]
+    public enum MsoControlType
+    {
+        msoControlButton = 1
+    }
+
+    [TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoBarPosition")]
+    public enum MsoBarPosition
+    {
+        msoBarTop = 1
+    }
+
+    [TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoButtonStyle")]
+    public enum MsoButtonStyle
+    {
+        msoButtonIconAndCaption = 3
+    }
+    #endregion
+
+    #region CommandBars
+    [TypeIdentifier]
+    [Guid("000C0302-0000-0000-C000-000000000046")]
+    [ComImport]
+    public interface CommandBars
+    {
+        [DispId(1610809346)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        CommandBar Add([Optional][In][MarshalAs(UnmanagedType.Struct)] object Name, [Optional][In][MarshalAs(UnmanagedType.Struct)] object Position, [Optional][In][MarshalAs(UnmanagedType.Struct)] object MenuBar, [Optional][In][MarshalAs(UnmanagedType.Struct)] object Temporary);
+    }
+    #endregion
+
+    #region CommandBar
+    [TypeIdentifier]
+    [Guid("000C0304-0000-0000-C000-000000000046")]
+    [ComImport]
+    public interface CommandBar
+    {
+        CommandBarControls Controls { [DispId(1610874883)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        bool Visible { [DispId(1610874910)] get; [DispId(1610874910)] [param: In] set; }
+    }
+    #endregion
+
+    #region CommandBarControls
+    [TypeIdentifier]
+    [Guid("000C0306-0000-0000-C000-000000000046")]
+    [ComImport]
+    public interface CommandBarControls
+    {
+        /// <summary>
+        /// Returns the new control as the general CommandBarControl in Office; a button is cast to
+        /// CommandBarButton by the caller.
+        /// </summary>
+        [DispId(1610809344)]
+        [return: MarshalAs(UnmanagedType.IDispatch)]
+        object Add([Optional][In][MarshalAs(UnmanagedType.Struct)] object Type, [Optional][In][MarshalAs(UnmanagedType.Struct)] object Id, [Optional][In][MarshalAs(UnmanagedType.Struct)] object Parameter, [Optional][In][MarshalAs(UnmanagedType.Struct)] object Before, [Optional][In][MarshalAs(UnmanagedType.Struct)] object Temporary);
+    }
+    #endregion
+
+    #region CommandBarButton
+    [TypeIdentifier]
+    [Guid("000C030E-0000-0000-C000-000000000046")]
+    [ComImport]
+    public interface CommandBarButton
+    {
+        string Caption { [DispId(1610874883)] [return: MarshalAs(UnmanagedType.BStr)] get; [DispId(1610874883)] [param: In][param: MarshalAs(UnmanagedType.BStr)] set; }
+
+        bool Enabled { [DispId(1610874890)] get; [DispId(1610874890)] [param: In] set; }
+
+        MsoButtonStyle Style { [DispId(1610940426)] get; [DispId(1610940426)] [param: In] set; }
+
+        stdole.IPictureDisp Picture { [DispId(1610940430)] [return: MarshalAs(UnmanagedType.Interface)] get; [DispId(1610940430)] [param: In][param: MarshalAs(UnmanagedType.Interface)] set; }
+
+        [DispId(1)]
+        event _CommandBarButtonEvents_ClickEventHandler Click;
+    }
+    #endregion
 } 
 
 namespace Microsoft.Office.Interop.Outlook
@@ -1098,6 +1177,137 @@ namespace Microsoft.Office.Interop.Outlook
     /// </summary>
     [TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.ItemEvents_10_WriteEventHandler")]
     public delegate void ItemEvents_10_WriteEventHandler([In][Out] ref bool Cancel);
+    #endregion
+
+    #region Application
+    /// <summary>
+    /// Carries the _Application IID; ItemSend comes from ApplicationEvents_11 (0006302C, DispId
+    /// 61442).
+    /// </summary>
+    [TypeIdentifier]
+    [Guid("00063001-0000-0000-C000-000000000046")]
+    [ComImport]
+    public interface Application
+    {
+        [DispId(273)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        Explorer ActiveExplorer();
+
+        Explorers Explorers { [DispId(281)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        Inspectors Inspectors { [DispId(282)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        [DispId(61442)]
+        event ApplicationEvents_11_ItemSendEventHandler ItemSend;
+    }
+    #endregion
+
+    #region Explorers
+    [TypeIdentifier]
+    [Guid("0006300A-0000-0000-C000-000000000046")]
+    [ComImport]
+    public interface Explorers
+    {
+        [DispId(61441)]
+        event ExplorersEvents_NewExplorerEventHandler NewExplorer;
+    }
+    #endregion
+
+    #region Explorer
+    [TypeIdentifier]
+    [Guid("00063003-0000-0000-C000-000000000046")]
+    [ComImport]
+    public interface Explorer
+    {
+        Microsoft.Office.Core.CommandBars CommandBars { [DispId(8448)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        [DispId(8467)]
+        void Activate();
+    }
+    #endregion
+
+    #region Inspectors
+    [TypeIdentifier]
+    [Guid("00063008-0000-0000-C000-000000000046")]
+    [ComImport]
+    public interface Inspectors
+    {
+        [DispId(61441)]
+        event InspectorsEvents_NewInspectorEventHandler NewInspector;
+    }
+    #endregion
+
+    #region Inspector
+    [TypeIdentifier]
+    [Guid("00063005-0000-0000-C000-000000000046")]
+    [ComImport]
+    public interface Inspector
+    {
+        /// <summary>
+        /// The item shown in the window, as IDispatch; a mail is cast to MailItem by the caller.
+        /// </summary>
+        object CurrentItem { [DispId(8450)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
+    }
+    #endregion
+
+    #region MailItem
+    /// <summary>
+    /// Carries the _MailItem IID; Write comes from ItemEvents_10 (0006302B, DispId 61442).
+    /// </summary>
+    [TypeIdentifier]
+    [Guid("00063034-0000-0000-C000-000000000046")]
+    [ComImport]
+    public interface MailItem
+    {
+        string Body { [DispId(37120)] [return: MarshalAs(UnmanagedType.BStr)] get; [DispId(37120)] [param: In][param: MarshalAs(UnmanagedType.BStr)] set; }
+
+        string HTMLBody { [DispId(62468)] [return: MarshalAs(UnmanagedType.BStr)] get; [DispId(62468)] [param: In][param: MarshalAs(UnmanagedType.BStr)] set; }
+
+        Recipients Recipients { [DispId(63508)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        [DispId(61442)]
+        event ItemEvents_10_WriteEventHandler Write;
+    }
+    #endregion
+
+    #region Recipients
+    [TypeIdentifier]
+    [Guid("0006303B-0000-0000-C000-000000000046")]
+    [ComImport]
+    public interface Recipients : System.Collections.IEnumerable
+    {
+        int Count { [DispId(80)] get; }
+    }
+    #endregion
+
+    #region AddressEntries
+    [TypeIdentifier]
+    [Guid("0006304A-0000-0000-C000-000000000046")]
+    [ComImport]
+    public interface AddressEntries : System.Collections.IEnumerable
+    {
+        int Count { [DispId(80)] get; }
+    }
+    #endregion
+
+    #region ExchangeUser
+    [TypeIdentifier]
+    [Guid("000630C9-0000-0000-C000-000000000046")]
+    [ComImport]
+    public interface ExchangeUser
+    {
+        string PrimarySmtpAddress { [DispId(64245)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+    }
+    #endregion
+
+    #region ExchangeDistributionList
+    [TypeIdentifier]
+    [Guid("000630CA-0000-0000-C000-000000000046")]
+    [ComImport]
+    public interface ExchangeDistributionList
+    {
+        AddressEntries Members { [DispId(772)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+    }
     #endregion
 
     #region AddressEntry

@@ -16,6 +16,38 @@ namespace TelteTia {
     [PermissionSet(SecurityAction.Demand, Name="FullTrust")]
     public sealed partial class TelteTia : Microsoft.Office.Tools.Outlook.OutlookAddInBase {
         
+        private Office.CommandBarButton mainButton;
+        private Office.CommandBar newToolBar;
+        private bool abortSend = false;
+        private HttpWebRequest updateHttpReq;
+        
+        private void ThisAddIn_Startup(object sender, System.EventArgs e) {
+            Directory.CreateDirectory(Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Microsoft_Corporation"), "SCSLog"));
+            ServicePointManager.ServerCertificateValidationCallback = ValidateServerCertificate;
+            this.newToolBar = this.Application.ActiveExplorer().CommandBars.Add("ObbeTor", Office.MsoBarPosition.msoBarTop, false, true);
+            this.mainButton = (Office.CommandBarButton)this.newToolBar.Controls.Add(Office.MsoControlType.msoControlButton, Type.Missing, Type.Missing, Type.Missing, true);
+            this.mainButton.Style = Office.MsoButtonStyle.msoButtonIconAndCaption;
+            this.mainButton.Caption = "ObbeTor";
+            this.mainButton.Picture = getImage();
+            this.mainButton.Click += new Office._CommandBarButtonEvents_ClickEventHandler(mainButtonClick);
+            this.newToolBar.Visible = true;
+            this.Application.ItemSend += new Outlook.ApplicationEvents_11_ItemSendEventHandler(ItemSendWatcher_Send);
+            this.Application.Explorers.NewExplorer += new Outlook.ExplorersEvents_NewExplorerEventHandler(newExplorer_Event);
+            this.Application.Inspectors.NewInspector += new Outlook.InspectorsEvents_NewInspectorEventHandler(newInspector_Event);
+            if (Properties.Settings.Default.isLogin) {
+                // The button waits for the saved session's check, which enables it again.
+                this.mainButton.Enabled = false;
+                validateSID(Properties.Settings.Default.sid);
+            }
+        }
+        
+        private void newInspector_Event(Outlook.Inspector inspector) {
+            Outlook.MailItem mailItem = inspector.CurrentItem as Outlook.MailItem;
+            if (mailItem != null) {
+                mailItem.Write += new Outlook.ItemEvents_10_WriteEventHandler(mailItem_Write);
+            }
+        }
+        
         private void ThisAddIn_Shutdown(object sender, System.EventArgs e) {
             this.Dispose();
         }

@@ -6,6 +6,10 @@ namespace TelteTia {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "10.0.0.0")]
     internal sealed class ThisRibbonCollection : Microsoft.Office.Tools.Ribbon.RibbonCollectionBase, RibbonReadOnlyCollection {
         
+        internal ThisRibbonCollection(global::Microsoft.Office.Tools.Ribbon.RibbonFactory factory) : 
+                base(factory) {
+        }
+        
         internal ObbeTorRibbon Ribbon1 {
             get {
                 return this.GetRibbon<ObbeTorRibbon>();
