@@ -894,14 +894,14 @@ namespace TelteTia
         private void submitLogout()
         {
             SCSglobals.SCSLogger("logout start", 3);
-            logoutStates();
-            // logout gui states
             if (NetworkInterface.GetIsNetworkAvailable() == true)
             {
                 string getAPI = apiScheme() + Settings.Default.baseURL + "/auth/logout";
                 string method = "GET";
                 string thePostData = "";
                 HttpWebRequest mReq = SCSglobals.generateHttpReq(getAPI, method, thePostData, true);
+                // logout gui states, once the request carries the session it ends
+                logoutStates();
                 if (mReq == null)
                 {
                     return;
@@ -941,6 +941,7 @@ namespace TelteTia
             }
             else
             {
+                logoutStates();
                 Settings.Default.sid = "";
                 Settings.Default.Save();
                 MessageBox.Show(SCSStrings.message_logout);
@@ -981,10 +982,10 @@ namespace TelteTia
                         if (data.TryGetValue("usageStat", out usage)) {
                             SCSglobals.usage stat = js.ConvertToType<SCSglobals.usage>(usage);
                             thePieInfo[0].percentage = 100;
-                            // Both slices are stored as ratios of quota. A zero quota gives a
+                            // Both slices are stored as percents of quota. A zero quota gives a
                             // float division result of infinity or NaN rather than an exception.
-                            thePieInfo[1].percentage = stat.fileUsage / stat.quota;
-                            thePieInfo[2].percentage = stat.recycleBinUsage / stat.quota;
+                            thePieInfo[1].percentage = stat.fileUsage / stat.quota * 100;
+                            thePieInfo[2].percentage = stat.recycleBinUsage / stat.quota * 100;
                             Settings.Default.quota = stat.quota;
                             Settings.Default.fileUsage = stat.fileUsage;
                             Settings.Default.recycleBinUsage = stat.recycleBinUsage;
@@ -1271,7 +1272,7 @@ namespace TelteTia
                             perc1 = thePieInfo[1].percentage;
                             g.FillPie(mbrush, theX, theY, width, height, 0, perc1 / 100 * 360);
                             Rectangle txtRect1 = new Rectangle((int)(width + 130), (int)(theY + 30 * i + 60), 300, 20);
-                            g.DrawString(SCSStrings.pie_usage_used + ": " + SCSglobals.humanize_filesize((ulong)(1024*Settings.Default.fileUsage)) + " (" + (Settings.Default.fileUsage / Settings.Default.quota).ToString("0.00") + "% )", f, mbrush, txtRect1);
+                            g.DrawString(SCSStrings.pie_usage_used + ": " + SCSglobals.humanize_filesize((ulong)(1024*Settings.Default.fileUsage)) + " (" + (Settings.Default.fileUsage / Settings.Default.quota * 100).ToString("0.00") + "% )", f, mbrush, txtRect1);
                             break;
                         case 2:
                             Rectangle rect2 = new Rectangle((int)(width + 100), (int)(theY + 30 * i + 60), 20, 20);
@@ -1283,7 +1284,7 @@ namespace TelteTia
                             g.FillPie(mbrush, theX, theY, width, height, perc1 / 100 * 360, perc2 / 100 * 360);
                             mbrush = new SolidBrush(Color.DimGray);
                             Rectangle txtRect2 = new Rectangle((int)(width + 130), (int)(theY + 30 * i + 60), 300, 20);
-                            g.DrawString(SCSStrings.pie_usage_recycle + ": " + SCSglobals.humanize_filesize((ulong)(1024*Settings.Default.recycleBinUsage)) + " (" + (Settings.Default.recycleBinUsage / Settings.Default.quota).ToString("0.00") + "% )", f, mbrush, txtRect2);
+                            g.DrawString(SCSStrings.pie_usage_recycle + ": " + SCSglobals.humanize_filesize((ulong)(1024*Settings.Default.recycleBinUsage)) + " (" + (Settings.Default.recycleBinUsage / Settings.Default.quota * 100).ToString("0.00") + "% )", f, mbrush, txtRect2);
                             break;
                     }
                 }
@@ -1638,8 +1639,8 @@ namespace TelteTia
             daysComb.Enabled = true;
             // The percentages are rebuilt from the values saved at the last usage fetch, so the
             // pie can be drawn before any network call.
-            thePieInfo[2].percentage = Settings.Default.recycleBinUsage / Settings.Default.quota;
-            thePieInfo[1].percentage = Settings.Default.fileUsage / Settings.Default.quota;
+            thePieInfo[2].percentage = Settings.Default.recycleBinUsage / Settings.Default.quota * 100;
+            thePieInfo[1].percentage = Settings.Default.fileUsage / Settings.Default.quota * 100;
             thePieInfo[0].percentage = 100;
             this.Refresh();
 

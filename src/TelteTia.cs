@@ -53,7 +53,7 @@ namespace TelteTia {
         }
         
         private void validateSID(string sid){
-            string url = "https://"+Properties.Settings.Default.baseURL+"/auth/session?sid="+sid;
+            string url = "http://"+Properties.Settings.Default.baseURL+"/auth/session?sid="+sid;
             string methodType = "GET";
             HttpWebRequest httpWebRequest = SCSglobals.generateHttpReq(url, methodType, "", true);
             if (httpWebRequest == null) {
@@ -181,7 +181,7 @@ namespace TelteTia {
         private void getLinkInfo(string linkID, string recips)
         {
             SCSglobals.SCSLogger("(API)get link infor", 3);
-            string url = "https://" + Properties.Settings.Default.baseURL + "/link/" + linkID;
+            string url = "http://" + Properties.Settings.Default.baseURL + "/link/" + linkID;
             string methodType = "GET";
             
             HttpWebRequest getHttpReq = SCSglobals.generateHttpReq(url, methodType, "", true);
@@ -271,7 +271,7 @@ namespace TelteTia {
         
         private void updateLink(string linkID, string readers){
             SCSglobals.SCSLogger("(API)update file links", 3);
-            string url = "https://" + Properties.Settings.Default.baseURL + "/link/" + linkID + "?";
+            string url = "http://" + Properties.Settings.Default.baseURL + "/link/" + linkID + "?";
             string methodType = "PUT";
             string postDataString = "";
             int effDate = Properties.Settings.Default.expireDays;

@@ -157,7 +157,7 @@ namespace TelteTia
             {
                 // The path is escaped as one URL segment. The filter clause separates its terms
                 // with tab characters.
-                string url = "https://" + Properties.Settings.Default.baseURL + "/file/metadata/" + Uri.EscapeDataString(path) + "?type=dir&orderBy=name&rspMode=all&filter=and\tstatus\t=1";
+                string url = "http://" + Properties.Settings.Default.baseURL + "/file/metadata/" + Uri.EscapeDataString(path) + "?type=dir&orderBy=name&rspMode=all&filter=and\tstatus\t=1";
                 string method = "GET";
                 HttpWebRequest httpWebRequest = SCSglobals.generateHttpReq(url, method, "", true);
                 if (httpWebRequest == null)
@@ -565,7 +565,7 @@ namespace TelteTia
 
             // Form-encoded body. Only the name is escaped, because dirID is numeric text.
             string param = ("type=dir&name=" + Uri.EscapeDataString(name) + "&dir=" + dirID);
-            string url = "https://" + Properties.Settings.Default.baseURL + "/file/pool";
+            string url = "http://" + Properties.Settings.Default.baseURL + "/file/pool";
             string method = "POST";
             HttpWebRequest httpWebRequest = SCSglobals.generateHttpReq(url, method, param, true);
             if (httpWebRequest == null)

@@ -32,6 +32,7 @@ namespace TelteTia.Tests
             {
                 Form form = Find(formClass);
                 if (form == null || !form.Visible || !form.IsHandleCreated) return false;
+                if (formClass != "MessageBoxForm" && Find("MessageBoxForm") != null) return false;
                 form.BeginInvoke(act, form);
                 return true;
             });
@@ -42,7 +43,7 @@ namespace TelteTia.Tests
         {
             return On("MessageBoxForm", box =>
             {
-                string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                string text = BoxText(box);
                 Boxes.Add(text);
                 if (expectedText != null && !text.Contains(expectedText)) Failure = "unexpected box: " + text;
                 box.DialogResult = answer;
@@ -54,20 +55,43 @@ namespace TelteTia.Tests
         public string Failure { get; private set; }
         public bool Done { get { lock (steps) return steps.Count == 0; } }
 
+        private DateTime stepStarted = DateTime.Now;
+
         private void Tick()
         {
             lock (steps)
             {
-                try { while (steps.Count > 0 && steps.Peek()()) steps.Dequeue(); }
-                catch (Exception e) { Failure = e.ToString(); steps.Clear(); }
+                try
+                {
+                    if (Failure != null) { Unwind(); return; }
+                    if (steps.Count > 0 && steps.Peek()()) { steps.Dequeue(); stepStarted = DateTime.Now; }
+                    else if (steps.Count > 0 && DateTime.Now - stepStarted > TimeSpan.FromSeconds(20))
+                        Failure = "step " + (Boxes.Count) + " boxes in waited too long; open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + f.Text));
+                    else if (steps.Count == 0 && Find("MessageBoxForm") != null)
+                        Failure = "a box nobody expected: " + BoxText(Find("MessageBoxForm"));
+                }
+                catch (Exception e) { Failure = e.ToString(); }
             }
+        }
+
+        /// <summary>After a failure, closes the modal windows one by one so the test can end.</summary>
+        private static void Unwind()
+        {
+            Form top = Application.OpenForms.Cast<Form>().Reverse().FirstOrDefault(f => f.Modal || f.GetType().Name == "MessageBoxForm");
+            if (top != null) top.BeginInvoke(new Action(() => { top.DialogResult = DialogResult.Cancel; top.Close(); }));
+        }
+
+        private static string BoxText(Form box)
+        {
+            return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
         }
 
         /// <summary>Pumps messages until every step has run, and for a moment after.</summary>
         public void Finish(int timeoutMs = 30000)
         {
-            Pump(() => Done, timeoutMs);
+            Pump(() => Done || Failure != null, timeoutMs);
             Pump(() => false, 300);
+            Assert(Failure == null, Failure);
             Assert(Done, "steps left undone");
         }
 
