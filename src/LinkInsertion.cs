@@ -217,7 +217,7 @@ namespace TelteTia
                     {
                         try
                         {
-                            List<SCSglobals.fileTemplate> files = js.ConvertToType<List<SCSglobals.fileTemplate>>(o);
+                            List<SCSglobals.fileTemplate> files = js.ConvertToType<List<SCSglobals.fileTemplate>>(new System.Collections.ArrayList((System.Collections.ICollection)o));
                             if (files.Count == 0)
                             {
                                 temp.Nodes.Clear();
@@ -416,7 +416,7 @@ namespace TelteTia
         private void setImageList()
         {
             filesTree.ImageList = this.imageList1;
-            Icon ic = null;
+            Icon ic = this.Icon;
 
             String iconPath = System.Environment.SystemDirectory + @"\shell32.dll,126";
             String[] bits = iconPath.Split(',');

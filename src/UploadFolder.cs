@@ -68,8 +68,8 @@ namespace TelteTia
 
         /// <summary>
         /// Images must be added in exactly this order, because node ImageIndex values elsewhere
-        /// depend on it. If an extraction throws, flagicon still holds the previous icon, so a slot
-        /// is still added and the later indices stay aligned.
+        /// depend on it. If an extraction fails, flagicon still holds the previous icon (the form's
+        /// own icon for the first), so a slot is still added and the later indices stay aligned.
         /// </summary>
         private void setImageList()
         {
@@ -78,7 +78,7 @@ namespace TelteTia
             // imageIndex=0: closeFolder
             string shell32Path = Environment.SystemDirectory + ("\\shell32.dll,126");
             String[] shell32Path_parts = shell32Path.Split(',');
-            Icon flagicon = null;
+            Icon flagicon = this.Icon;
             try
             {
                 int[] phiconLarge = new int[1];
@@ -348,7 +348,7 @@ namespace TelteTia
                     object subList;
                     if (temp.TryGetValue("fileList", out subList))
                     {
-                        List<SCSglobals.fileTemplate> fileList = js.ConvertToType<List<SCSglobals.fileTemplate>>(subList);
+                        List<SCSglobals.fileTemplate> fileList = js.ConvertToType<List<SCSglobals.fileTemplate>>(new System.Collections.ArrayList((System.Collections.ICollection)subList));
                         // The empty marker has no Tag. A left click on a Tag-less, non-root node
                         // selects its parent instead, so the marker can never become the upload
                         // target.

@@ -21,7 +21,14 @@ namespace TelteTia.Tests
         private readonly Queue<Func<bool>> steps = new Queue<Func<bool>>();
         public readonly List<string> Boxes = new List<string>();
 
-        public Ui() { timer.Tick += (s, e) => Tick(); timer.Start(); }
+        public Ui()
+        {
+            timer.Tick += (s, e) => Tick();
+            timer.Start();
+            Application.ThreadException += OnThreadException;
+        }
+
+        private void OnThreadException(object sender, ThreadExceptionEventArgs e) { Failure = e.Exception.ToString(); }
 
         public Ui Then(Func<bool> step) { lock (steps) steps.Enqueue(step); return this; }
 
@@ -105,6 +112,7 @@ namespace TelteTia.Tests
         {
             timer.Stop();
             timer.Dispose();
+            Application.ThreadException -= OnThreadException;
             Assert(Failure == null, Failure);
         }
 
