@@ -13,6 +13,7 @@ namespace TelteTia.Tests
         {
             // Under Mono the AxHost picture conversion fails and the add-in says so in a box.
             ui.Box(DialogResult.OK);
+            Ui.UnloadAddIn();
             HostApplication app = HostApplication.Start();
             Ui.Pump(() => ui.Done, 10000);
             return app;

@@ -73,7 +73,7 @@ namespace TelteTia.Tests
                     if (Failure != null) { Unwind(); return; }
                     if (steps.Count > 0 && steps.Peek()()) { steps.Dequeue(); stepStarted = DateTime.Now; }
                     else if (steps.Count > 0 && DateTime.Now - stepStarted > TimeSpan.FromSeconds(20))
-                        Failure = "step " + (Boxes.Count) + " boxes in waited too long; open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + f.Text));
+                        Failure = "step " + (Boxes.Count) + " boxes in waited too long; open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + (f.GetType().Name == "MessageBoxForm" ? BoxText(f) : f.Text)));
                     else if (steps.Count == 0 && Find("MessageBoxForm") != null)
                         Failure = "a box nobody expected: " + BoxText(Find("MessageBoxForm"));
                 }
@@ -130,12 +130,17 @@ namespace TelteTia.Tests
 
         public static void Click(Form form, string button) { Get<Button>(form, button).PerformClick(); }
 
-        /// <summary>Settings as on a new machine, and no add-in loaded yet.</summary>
+        /// <summary>Settings as on a new machine.</summary>
         public static void ResetAddIn()
         {
             foreach (SettingsProperty p in Settings.Default.Properties)
                 Settings.Default[p.Name] = TypeDescriptor.GetConverter(p.PropertyType).ConvertFromInvariantString((string)p.DefaultValue);
             Settings.Default.Save();
+        }
+
+        /// <summary>No add-in loaded yet, as in a new host process.</summary>
+        public static void UnloadAddIn()
+        {
             foreach (string field in new[] { "_TelteTia", "_factory", "_ThisRibbonCollection", "_ThisFormRegionCollection" })
                 typeof(Globals).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }

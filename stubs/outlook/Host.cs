@@ -31,6 +31,10 @@ namespace OutlookHost
         /// <summary>Opens the first explorer, loads the add-in into it and starts it, as Outlook does.</summary>
         public static HostApplication Start()
         {
+            // Mono keeps a connection until its response is closed, where .NET frees it once the
+            // response is read; the add-in nests calls inside open responses (end of an upload,
+            // then its link), so the process allows more than .NET's two connections a server.
+            System.Net.ServicePointManager.DefaultConnectionLimit = 8;
             HostApplication app = new HostApplication();
             app.FirstExplorer = app.explorers.Open();
             app.Runtime = AddInRuntime.Load(typeof(TelteTia.TelteTia).Assembly, app);
