@@ -72,7 +72,7 @@ namespace TelteTia
         private void doneBut_Click(object sender, EventArgs e)
         {
             // A checked box with an empty password is refused with a message before anything is
-            // written to settings.
+            // written to settings, and the dialog stays open.
             if (passcodeCheck.Checked && passcodeText.Text == "")
             {
                 MessageBox.Show(SCSStrings.setting_passcode_empty);
@@ -94,7 +94,8 @@ namespace TelteTia
             else
                 Properties.Settings.Default.expireDays = Convert.ToInt16(daysComb.Text, 10);
 
-            this.Close();
+            // Done closes the dialog with OK only here, once the parameters are accepted.
+            this.DialogResult = DialogResult.OK;
         }
 
         /// <summary>
@@ -234,7 +235,6 @@ namespace TelteTia
             // 
             // doneBot
             // 
-            this.doneBot.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.doneBot.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(0, 146, 185);
             this.doneBot.FlatAppearance.BorderSize = 2;
             this.doneBot.Font = new System.Drawing.Font("Microsoft JhengHei", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));

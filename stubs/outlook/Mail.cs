@@ -54,14 +54,16 @@ namespace OutlookHost
     {
         /// <summary>The To box: addresses separated by ';', each an SMTP recipient.</summary>
         public string To { get; set; }
-        /// <summary>Recipients picked from the address book.</summary>
-        public readonly List<Outlook.Recipient> Picked = new List<Outlook.Recipient>();
+        private readonly List<Outlook.Recipient> picked = new List<Outlook.Recipient>();
+
+        /// <summary>A recipient picked from the address book.</summary>
+        public void Pick(HostAddressEntry entry) { picked.Add(new HostRecipient(entry)); }
 
         private IEnumerable<Outlook.Recipient> All()
         {
             IEnumerable<Outlook.Recipient> typed = (To ?? "").Split(';').Select(a => a.Trim()).Where(a => a != "")
                 .Select(a => (Outlook.Recipient)new HostRecipient(HostAddressEntry.Smtp(a)));
-            return typed.Concat(Picked);
+            return typed.Concat(picked);
         }
 
         public int Count { get { return All().Count(); } }

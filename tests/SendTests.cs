@@ -1,0 +1,144 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using OutlookHost;
+using Xunit;
+using Settings = TelteTia.Properties.Settings;
+
+namespace TelteTia.Tests
+{
+    public class SendTests
+    {
+        private static TreeNode Node(string path)
+        {
+            TreeNode node = SettingsTests.Root(Ui.Find("LinkInsertion"), "filesTree");
+            foreach (string part in path.Split('/').Where(p => p != "")) node = SettingsTests.Child(node, part);
+            return node;
+        }
+
+        /// <summary>Inserts File Links to both files of the account's docs folder through the ribbon.</summary>
+        private static Ui InsertTwoLinks(Ui ui)
+        {
+            return ui.Then(() => Ui.Find("LinkInsertion") != null && Node("docs") != null)
+                .On("LinkInsertion", d => Node("docs").Expand())
+                .Then(() => Node("docs/b.txt") != null)
+                .On("LinkInsertion", d =>
+                {
+                    foreach (string file in new[] { "docs/a.txt", "docs/b.txt" })
+                    {
+                        SettingsTests.ClickNode(d, "filesTree", "treeView1_NodeMouseClick", Node(file), MouseButtons.Left);
+                        Ui.Click(d, "fileLinkBut");
+                    }
+                    Ui.Click(d, "closeBut");
+                });
+        }
+
+        private static void WithLinkedMail(TestServer server, Action<Ui> sendScript, Action<ComposeWindow> addRecipients = null)
+        {
+            using (Ui ui = new Ui())
+            {
+                HostApplication app = StartTests.StartHost(ui);
+                app.SentFolder = Path.Combine(server.Data, "Sent");
+                ComposeWindow mail = app.HostInspectors.NewMail();
+                InsertTwoLinks(ui);
+                mail.Controls.OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).Single(i => i.Name == "linkBut").PerformClick();
+                ui.Finish();
+                if (addRecipients != null) addRecipients(mail);
+                sendScript(ui);
+                mail.SendButton.PerformClick();
+                ui.Finish();
+                if (!mail.IsDisposed) mail.Close();
+                app.FirstExplorer.Close();
+            }
+        }
+
+        private static TestServer ServerWithDocs()
+        {
+            TestServer server = new TestServer();
+            Directory.CreateDirectory(Path.Combine(server.Server.Root("alice"), "docs"));
+            File.WriteAllText(Path.Combine(server.Server.Root("alice"), "docs", "a.txt"), "a");
+            File.WriteAllText(Path.Combine(server.Server.Root("alice"), "docs", "b.txt"), "b");
+            server.SignedIn(server.Session());
+            return server;
+        }
+
+        private static string[] Sent(TestServer server)
+        {
+            string folder = Path.Combine(server.Data, "Sent");
+            return Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
+        }
+
+        [Fact]
+        public void SendOpensTheLinksToEveryRecipientWithExpiryAndPasscode()
+        {
+            Ui.ResetAddIn();
+            using (TestServer server = ServerWithDocs())
+            {
+                WithLinkedMail(server,
+                    ui => ui.On("finalPrompt", p =>
+                    {
+                        Ui.Get<ComboBox>(p, "daysComb").SelectedIndex = 3;
+                        Ui.Get<CheckBox>(p, "passcodeCheck").Checked = true;
+                        Ui.Get<TextBox>(p, "passcodeText").Text = "s3cret";
+                        Ui.Click(p, "doneBot");
+                    }),
+                    mail =>
+                    {
+                        mail.To.Text = "carol@example.com";
+                        mail.Mail.HostRecipients.Pick(HostAddressEntry.ExchangeUser("/o=corp/cn=dave", "dave@corp.example"));
+                        mail.Mail.HostRecipients.Pick(HostAddressEntry.DistributionList("team@corp.example",
+                            HostAddressEntry.Smtp("erin@example.com"),
+                            HostAddressEntry.DistributionList("inner@corp.example", HostAddressEntry.ExchangeUser("/o=corp/cn=frank", "frank@corp.example"))));
+                    });
+                DateTime day = DateTime.Now.Date.AddDays(7).AddHours(23).AddMinutes(59).AddSeconds(59).AddHours(-8);
+                int expiry = (int)(day - new DateTime(1970, 1, 1)).TotalSeconds;
+                Assert.Equal(2, server.Server.Stored.Links.Count);
+                foreach (ScsServer.Server.Link link in server.Server.Stored.Links.Values)
+                {
+                    Assert.Equal(new[] { "carol@example.com", "dave@corp.example", "erin@example.com", "frank@corp.example" }, link.reader.Split(',').OrderBy(r => r));
+                    Assert.Equal(expiry, link.expireTime);
+                    Assert.Equal("s3cret", link.token);
+                }
+                string sent = File.ReadAllText(Sent(server).Single());
+                Assert.DoesNotContain("SCSUpdate=true", sent);
+                Assert.DoesNotContain(SCSglobals.SCSLinkFooter, sent);
+                foreach (ScsServer.Server.Link link in server.Server.Stored.Links.Values)
+                    Assert.Contains("http://127.0.0.1/link.php/alice/page/" + link.id + "\"", sent);
+            }
+        }
+
+        [Fact]
+        public void CancelOrAnEmptyPasscodeKeepsTheMail()
+        {
+            Ui.ResetAddIn();
+            using (TestServer server = ServerWithDocs())
+            {
+                WithLinkedMail(server, ui => ui
+                    .On("finalPrompt", p => { Ui.Get<CheckBox>(p, "passcodeCheck").Checked = true; Ui.Get<TextBox>(p, "passcodeText").Text = ""; Ui.Click(p, "doneBot"); })
+                    .Box(SCSStrings.setting_passcode_empty)
+                    .On("finalPrompt", p => Ui.Click(p, "cancelBut")),
+                    mail => mail.To.Text = "carol@example.com");
+                Assert.Empty(Sent(server));
+                Assert.All(server.Server.Stored.Links.Values, l => Assert.Equal("alice", l.reader));
+            }
+        }
+
+        [Fact]
+        public void SignedOutTheWarningOffersSignInAndTheMailStays()
+        {
+            Ui.ResetAddIn();
+            using (TestServer server = ServerWithDocs())
+            {
+                bool signIn = false;
+                WithLinkedMail(server, ui =>
+                {
+                    Settings.Default.isLogin = false;
+                    ui.Box(DialogResult.Yes, "login ObbeTor").On("SCSMain", m => { signIn = true; m.Close(); });
+                });
+                Assert.True(signIn);
+                Assert.Empty(Sent(server));
+            }
+        }
+    }
+}
