@@ -27,7 +27,8 @@ namespace TelteTia.Tests
             }
         }
 
-        private static TreeNode Node(string path)
+        /// <summary>The node at that path in the link dialog's tree, or null.</summary>
+        internal static TreeNode Node(string path)
         {
             TreeNode node = SettingsTests.Root(Ui.Find("LinkInsertion"), "filesTree");
             foreach (string part in path.Split('/').Where(p => p != "")) node = SettingsTests.Child(node, part);

@@ -10,24 +10,17 @@ namespace TelteTia.Tests
 {
     public class SendTests
     {
-        private static TreeNode Node(string path)
-        {
-            TreeNode node = SettingsTests.Root(Ui.Find("LinkInsertion"), "filesTree");
-            foreach (string part in path.Split('/').Where(p => p != "")) node = SettingsTests.Child(node, part);
-            return node;
-        }
-
         /// <summary>Inserts File Links to both files of the account's docs folder through the ribbon.</summary>
         private static Ui InsertTwoLinks(Ui ui)
         {
-            return ui.Then(() => Ui.Find("LinkInsertion") != null && Node("docs") != null)
-                .On("LinkInsertion", d => Node("docs").Expand())
-                .Then(() => Node("docs/b.txt") != null)
+            return ui.Then(() => Ui.Find("LinkInsertion") != null && LinkTests.Node("docs") != null)
+                .On("LinkInsertion", d => LinkTests.Node("docs").Expand())
+                .Then(() => LinkTests.Node("docs/b.txt") != null)
                 .On("LinkInsertion", d =>
                 {
                     foreach (string file in new[] { "docs/a.txt", "docs/b.txt" })
                     {
-                        SettingsTests.ClickNode(d, "filesTree", "treeView1_NodeMouseClick", Node(file), MouseButtons.Left);
+                        SettingsTests.ClickNode(d, "filesTree", "treeView1_NodeMouseClick", LinkTests.Node(file), MouseButtons.Left);
                         Ui.Click(d, "fileLinkBut");
                     }
                     Ui.Click(d, "closeBut");

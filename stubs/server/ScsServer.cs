@@ -70,8 +70,8 @@ namespace ScsServer
             using (Server server = new Server(int.Parse(args[0]), args[1]))
             {
                 server.Start();
-                Console.WriteLine("ScsServer on http://127.0.0.1:" + args[0] + "/, data in " + args[1] + "; Enter stops it.");
-                Console.ReadLine();
+                Console.WriteLine("ScsServer on http://127.0.0.1:" + args[0] + "/, data in " + args[1] + "; Ctrl+C stops it.");
+                System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
             }
         }
 
