@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.IO;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
@@ -133,6 +134,10 @@ namespace TelteTia.Tests
         /// <summary>Settings as on a new machine.</summary>
         public static void ResetAddIn()
         {
+            // Mono can leave the user settings file empty when threads save at once (the add-in
+            // saves from its workers): begin from no file then, as on a new machine.
+            try { Settings.Default.Reload(); Settings.Default.isLogin = false; }
+            catch (ConfigurationErrorsException e) { File.Delete(e.Filename); Settings.Default.Reload(); }
             foreach (SettingsProperty p in Settings.Default.Properties)
                 Settings.Default[p.Name] = TypeDescriptor.GetConverter(p.PropertyType).ConvertFromInvariantString((string)p.DefaultValue);
             Settings.Default.Save();
