@@ -1259,7 +1259,7 @@ namespace Microsoft.Office.Interop.Outlook
     [ComImport]
     public interface MailItem
     {
-        string Body { [DispId(37120)] [return: MarshalAs(UnmanagedType.BStr)] get; [DispId(37120)] [param: In][param: MarshalAs(UnmanagedType.BStr)] set; }
+        string Body { [DispId(37120)] [return: MarshalAs(UnmanagedType.BStr)] get; }
 
         string HTMLBody { [DispId(62468)] [return: MarshalAs(UnmanagedType.BStr)] get; [DispId(62468)] [param: In][param: MarshalAs(UnmanagedType.BStr)] set; }
 

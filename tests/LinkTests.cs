@@ -19,12 +19,18 @@ namespace TelteTia.Tests
                 HostApplication app = StartTests.StartHost(ui);
                 ComposeWindow mail = app.HostInspectors.NewMail();
                 script(ui);
-                mail.Controls.OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).Single(i => i.Name == ribbonButton).PerformClick();
+                ClickRibbon(mail, ribbonButton);
                 ui.Finish(60000);
                 if (check != null) check(mail);
                 mail.Close();
                 app.FirstExplorer.Close();
             }
+        }
+
+        /// <summary>A click on a button of the compose window's ObbeTor ribbon group.</summary>
+        internal static void ClickRibbon(ComposeWindow mail, string button)
+        {
+            mail.Controls.OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).Single(i => i.Name == button).PerformClick();
         }
 
         /// <summary>The node at that path in the link dialog's tree, or null.</summary>

@@ -35,7 +35,7 @@ namespace TelteTia.Tests
                 app.SentFolder = Path.Combine(server.Data, "Sent");
                 ComposeWindow mail = app.HostInspectors.NewMail();
                 InsertTwoLinks(ui);
-                mail.Controls.OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).Single(i => i.Name == "linkBut").PerformClick();
+                LinkTests.ClickRibbon(mail, "linkBut");
                 ui.Finish();
                 if (addRecipients != null) addRecipients(mail);
                 sendScript(ui);

@@ -38,7 +38,6 @@ namespace OutlookHost
                 text = Regex.Replace(text, "<(?!https?:)[^<>]*>", "");
                 return WebUtility.HtmlDecode(text);
             }
-            set { HTMLBody = "<html><body>" + WebUtility.HtmlEncode(value) + "</body></html>"; }
         }
 
         /// <summary>The save of a mail on its way out; true when a handler cancels it.</summary>
