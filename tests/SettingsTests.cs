@@ -26,7 +26,8 @@ namespace TelteTia.Tests
 
         private static Ui OpenSettingsPage(Ui ui)
         {
-            return ui.Then(() => Settings.Default.quota == 1024)
+            // The level fetch that follows usage ends last: its answer sets publicLinkPolicy.
+            return ui.Then(() => Settings.Default.quota == 1024 && Settings.Default.publicLinkPolicy == 0)
                      .On("SCSMain", m => Ui.Get<TabControl>(m, "tabControl1").SelectedIndex = 2);
         }
 

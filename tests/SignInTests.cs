@@ -73,7 +73,7 @@ namespace TelteTia.Tests
                 server.SignedIn(null);
                 WithObbeTorWindow(ui => ui.On("SCSMain", m => { Fill(m, "pwdText", "secret"); Ui.Click(m, "loginBut"); })
                   .Box(SCSStrings.message_login_successed)
-                  .Then(() => server.Server.Stored.Sessions.Count == 1 && Settings.Default.quota == 1024)
+                  .Then(() => server.Server.Stored.Sessions.Count == 1 && Settings.Default.quota == 1024 && Settings.Default.publicLinkPolicy == 0)
                   .On("SCSMain", m => { Assert.True(Settings.Default.isLogin); Ui.Click(m, "loginBut"); })
                   .Box(SCSStrings.message_logout)
                   .On("SCSMain", m => m.Close()));
