@@ -38,15 +38,19 @@ namespace TelteTia
             {
                 if (Properties.Settings.Default.isLogin)
                 {
-                    LinkInsertion li = new LinkInsertion(e.Control);
-                    li.ShowDialog();
+                    using (LinkInsertion li = new LinkInsertion(e.Control))
+                    {
+                        li.ShowDialog();
+                    }
                 }
                 else
                 {
                     // When not signed in, only the sign-in form opens. The click does not carry on
                     // to link insertion afterwards, so the user must click again.
-                    SCSMain scsm = new SCSMain();
-                    scsm.ShowDialog();
+                    using (SCSMain scsm = new SCSMain())
+                    {
+                        scsm.ShowDialog();
+                    }
                 }
             }
             else
@@ -68,44 +72,53 @@ namespace TelteTia
                 }
                 if (Properties.Settings.Default.isLogin)
                 {
-                    OpenFileDialog dlg = new OpenFileDialog();
-                    dlg.InitialDirectory = "C:";
-                    dlg.Filter = "txt files (*.txt)|*.txt|All files (*.*)|*.*";
-                    // FilterIndex is 1-based, so 2 selects "All files".
-                    dlg.FilterIndex = 2;
-                    dlg.RestoreDirectory = true;
-
-
-                    if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                    using (OpenFileDialog dlg = new OpenFileDialog())
                     {
-                        if (Properties.Settings.Default.promptUploadDir)
-                        {
-                            UploadFolder uf = new UploadFolder();
+                        dlg.InitialDirectory = "C:";
+                        dlg.Filter = "txt files (*.txt)|*.txt|All files (*.*)|*.*";
+                        // FilterIndex is 1-based, so 2 selects "All files".
+                        dlg.FilterIndex = 2;
+                        dlg.RestoreDirectory = true;
 
-                            if (uf.ShowDialog() == DialogResult.OK)
+
+                        if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                        {
+                            if (Properties.Settings.Default.promptUploadDir)
                             {
-                                // The folder dialog is expected to leave its choice in dirID, so
-                                // the setting is read only after it closes; -1 cancels the upload.
-                                if (Properties.Settings.Default.dirID != -1)
+                                using (UploadFolder uf = new UploadFolder())
                                 {
-                                    FileUploader fu = new FileUploader(dlg.SafeFileName, dlg.FileName, Properties.Settings.Default.dirID, e.Control);
+                                    if (uf.ShowDialog() == DialogResult.OK)
+                                    {
+                                        // The folder dialog is expected to leave its choice in dirID, so
+                                        // the setting is read only after it closes; -1 cancels the upload.
+                                        if (Properties.Settings.Default.dirID != -1)
+                                        {
+                                            using (FileUploader fu = new FileUploader(dlg.SafeFileName, dlg.FileName, Properties.Settings.Default.dirID, e.Control))
+                                            {
+                                                fu.ShowDialog();
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            else
+                            {
+                                // Without the prompt, the stored dirID is used as it is, with no -1
+                                // check.
+                                using (FileUploader fu = new FileUploader(dlg.SafeFileName, dlg.FileName, Properties.Settings.Default.dirID, e.Control))
+                                {
                                     fu.ShowDialog();
                                 }
                             }
-                        }
-                        else
-                        {
-                            // Without the prompt, the stored dirID is used as it is, with no -1
-                            // check.
-                            FileUploader fu = new FileUploader(dlg.SafeFileName, dlg.FileName, Properties.Settings.Default.dirID, e.Control);
-                            fu.ShowDialog();
                         }
                     }
                 }
                 else
                 {
-                    SCSMain scsm = new SCSMain();
-                    scsm.ShowDialog();
+                    using (SCSMain scsm = new SCSMain())
+                    {
+                        scsm.ShowDialog();
+                    }
                 }
             }
             else

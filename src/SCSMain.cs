@@ -1311,20 +1311,22 @@ namespace TelteTia
             SCSglobals.SCSLogger("choose folder for uploader", 3);
             if (NetworkInterface.GetIsNetworkAvailable())
             {
-                UploadFolder dirForm = new UploadFolder();
-                // The previous folder is remembered because UploadFolder writes Settings directly.
-                // If the dialog is cancelled, the earlier values are put back.
-                int prevDirID = Settings.Default.dirID;
-                string prevDirPath = Settings.Default.dirPath;
-                if (dirForm.ShowDialog() == DialogResult.OK)
+                using (UploadFolder dirForm = new UploadFolder())
                 {
-                    // After OK, the text box shows the path that UploadFolder stored in Settings.
-                    chosenFolderText.Text = Settings.Default.dirPath;
-                }
-                else
-                {
-                    Settings.Default.dirID = prevDirID;
-                    Settings.Default.dirPath = prevDirPath;
+                    // The previous folder is remembered because UploadFolder writes Settings directly.
+                    // If the dialog is cancelled, the earlier values are put back.
+                    int prevDirID = Settings.Default.dirID;
+                    string prevDirPath = Settings.Default.dirPath;
+                    if (dirForm.ShowDialog() == DialogResult.OK)
+                    {
+                        // After OK, the text box shows the path that UploadFolder stored in Settings.
+                        chosenFolderText.Text = Settings.Default.dirPath;
+                    }
+                    else
+                    {
+                        Settings.Default.dirID = prevDirID;
+                        Settings.Default.dirPath = prevDirPath;
+                    }
                 }
             }
             else

@@ -102,11 +102,12 @@ namespace TelteTia {
                 if ((item is Microsoft.Office.Interop.Outlook.MailItem)) {
                     Microsoft.Office.Interop.Outlook.MailItem targetMail = item as Outlook.MailItem;
                     if ( targetMail.Body.Contains("&SCSUpdate=true") ){
-                        finalPrompt finalPromptForm = new finalPrompt();
-                        if(finalPromptForm.ShowDialog()!= DialogResult.OK){
-                            this.abortSend = true;
-                            Cancel = true;
-                            return;
+                        using (finalPrompt finalPromptForm = new finalPrompt()) {
+                            if(finalPromptForm.ShowDialog()!= DialogResult.OK){
+                                this.abortSend = true;
+                                Cancel = true;
+                                return;
+                            }
                         }
                         this.abortSend = false;
                         Cancel = false;
@@ -166,8 +167,9 @@ namespace TelteTia {
                 if (currentMail != null && currentMail.HTMLBody.Contains("SCSUpdate=true")) {
                     if (MessageBox.Show("You need to login ObbeTor for updating inserted links in this mail, or these links can not be accessed by recipients. Would you like to login?", "ObbeTor Warning", MessageBoxButtons.YesNo) == DialogResult.Yes) {
                         this.abortSend = true;
-                        SCSMain g = new SCSMain();
-                        g.ShowDialog();
+                        using (SCSMain g = new SCSMain()) {
+                            g.ShowDialog();
+                        }
                     }
                 }
             }
@@ -326,8 +328,9 @@ namespace TelteTia {
         }
         
         private void mainButtonClick(Microsoft.Office.Core.CommandBarButton ctrl, ref bool cancel){
-            SCSMain newSCSMain = new SCSMain();
-            newSCSMain.ShowDialog();
+            using (SCSMain newSCSMain = new SCSMain()) {
+                newSCSMain.ShowDialog();
+            }
         }
         
         private stdole.IPictureDisp getImage(){

@@ -537,20 +537,22 @@ namespace TelteTia
 
         private void menu_newFolder_Click(object sender, EventArgs e)
         {
-            newFolder addFolder = new newFolder();
-            addFolder.ShowDialog();
-            if (addFolder.DialogResult == DialogResult.OK)
+            using (newFolder addFolder = new newFolder())
             {
-                MessageBox.Show("new folder named: " + addFolder.input);
-                // The selected node is where the menu was opened, because NodeMouseClick selects
-                // on both buttons. The root has no Tag and is sent as id "0".
-                if (this.folderTree.SelectedNode.Tag == null)
+                addFolder.ShowDialog();
+                if (addFolder.DialogResult == DialogResult.OK)
                 {
-                    this.addFolder(addFolder.input, "0");
-                }
-                else
-                {
-                    this.addFolder(addFolder.input, ((SCSglobals.fileTemplate)(this.folderTree.SelectedNode.Tag)).id.ToString());
+                    MessageBox.Show("new folder named: " + addFolder.input);
+                    // The selected node is where the menu was opened, because NodeMouseClick selects
+                    // on both buttons. The root has no Tag and is sent as id "0".
+                    if (this.folderTree.SelectedNode.Tag == null)
+                    {
+                        this.addFolder(addFolder.input, "0");
+                    }
+                    else
+                    {
+                        this.addFolder(addFolder.input, ((SCSglobals.fileTemplate)(this.folderTree.SelectedNode.Tag)).id.ToString());
+                    }
                 }
             }
         }
