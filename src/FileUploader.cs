@@ -239,7 +239,9 @@ namespace TelteTia
                 catch (WebException we) {
                     SCSglobals.SCSLogger("(API)end chunk upload catched error - " + we.Message, 1);
                     MessageBox.Show(we.Message + ", please try later");
-                    endChunkRequest.GetResponse().Close();
+                    if (we.Response != null) {
+                        we.Response.Close();
+                    }
                     this.Close();
                 }
             } else {
@@ -276,12 +278,12 @@ namespace TelteTia
                                             "&checkSum=" + this.checkSum;
 
                 HttpWebRequest req = SCSglobals.generateHttpReq(beginChunkURL, beginChunkMethod, beginChunkPostData, true);
-                HttpRequestCachePolicy policy = new HttpRequestCachePolicy(HttpRequestCacheLevel.NoCacheNoStore);
-                req.CachePolicy = policy;
-
                 if(req == null) {
                     return "cannot create request";
                 }
+
+                HttpRequestCachePolicy policy = new HttpRequestCachePolicy(HttpRequestCacheLevel.NoCacheNoStore);
+                req.CachePolicy = policy;
 
                 try {
                     using (WebResponse beginChunkResponse = req.GetResponse()) {
@@ -551,7 +553,9 @@ namespace TelteTia
                 catch (WebException we) {
                     SCSglobals.SCSLogger("(API)insert link catched error - " + we.Message, 1);
                     MessageBox.Show(we.Status.ToString() + ", please try later");
-                    insertLinkRequest.GetResponse().Close();
+                    if (we.Response != null) {
+                        we.Response.Close();
+                    }
                     
                 }
             } else {
@@ -674,7 +678,9 @@ namespace TelteTia
                 catch (WebException we) {
                     SCSglobals.SCSLogger("(API)get link ID catched error - " + we.Message, 1);
                     MessageBox.Show(we.Status.ToString());
-                    getLinkIDRequest.GetResponse().Close();
+                    if (we.Response != null) {
+                        we.Response.Close();
+                    }
                     this.Close();
                 }
             } else {
@@ -693,7 +699,14 @@ namespace TelteTia
                 string beginChunkResult = beginChunkUpload();
 
                 JavaScriptSerializer objSerial = new JavaScriptSerializer();
-                Dictionary<string, object> endChunkResult = (Dictionary<string, object>)(objSerial.DeserializeObject(beginChunkResult));
+                Dictionary<string, object> endChunkResult;
+                try {
+                    endChunkResult = (Dictionary<string, object>)(objSerial.DeserializeObject(beginChunkResult));
+                } catch (ArgumentException) {
+                    // beginChunkUpload answers a failed call with a plain message, not JSON
+                    e.Result = beginChunkResult;
+                    return;
+                }
                 SCSglobals.SCSLogger("(API)begin chunk upload success return message - "+endChunkResult["retMsg"], 4);
             
                 if (endChunkResult["retCode"].ToString() == "0")
@@ -738,7 +751,10 @@ namespace TelteTia
                             break;
                         }
                         stateResult = UploadChunk(i,nloop, (ulong)rFileStream.Length, strBoundary, buffer);
-                        
+                        if (stateResult == "cancel") {
+                            e.Result = "cancelled";
+                            break;
+                        }
                         endChunkResult = (Dictionary<string, object>)(objSerial.DeserializeObject(stateResult));
                         SCSglobals.SCSLogger("(API)chunk upload for chunk - " + chunkID + " return message - " + endChunkResult["retMsg"], 4);
                         if (endChunkResult["retCode"].ToString() == "0")
@@ -760,12 +776,13 @@ namespace TelteTia
                                 Properties.Settings.Default.sid = "";
                                 Properties.Settings.Default.isLogin = false;
                                 Properties.Settings.Default.Save();
-                                this.Close();
+                                e.Result = "waiting";
                             }
                             else if (resetMKDialogResult == DialogResult.No)
                             {
-                                this.Close();
+                                e.Result = "waiting";
                             }
+                            break;
                         }
                         else if (endChunkResult["retCode"].ToString() == "-53")
                         {
@@ -775,12 +792,13 @@ namespace TelteTia
                                 Properties.Settings.Default.sid = "";
                                 Properties.Settings.Default.isLogin = false;
                                 Properties.Settings.Default.Save();
-                                this.Close();
+                                e.Result = "invalid";
                             }
                             else if (resetMKDialogResult == DialogResult.No)
                             {
-                                this.Close();
+                                e.Result = "invalid";
                             }
+                            break;
                         }
                         else if (endChunkResult["retCode"].ToString() == "-54")
                         {
@@ -788,7 +806,8 @@ namespace TelteTia
                             Properties.Settings.Default.sid = "";
                             Properties.Settings.Default.isLogin = false;
                             Properties.Settings.Default.Save();
-                            this.Close();
+                            e.Result = "require";
+                            break;
                         }
                         else if (endChunkResult["retCode"].ToString() == "-24")
                         {
@@ -1046,17 +1065,17 @@ namespace TelteTia
             long length = buffer.Length + dataBytes.Length + strBoundaryF.Length;
             fileReq.ContentLength = length;
 
-            //assign the POST body of the request
-            Stream stream = fileReq.GetRequestStream();
-
-            stream.Write(dataBytes, 0, dataBytes.Length);
-
-            stream.Write(buffer, 0, buffer.Length);
-
-            stream.Write(strBoundaryF, 0, strBoundaryF.Length);
-            stream.Close();
-
             try {
+                //assign the POST body of the request
+                Stream stream = fileReq.GetRequestStream();
+
+                stream.Write(dataBytes, 0, dataBytes.Length);
+
+                stream.Write(buffer, 0, buffer.Length);
+
+                stream.Write(strBoundaryF, 0, strBoundaryF.Length);
+                stream.Close();
+
                 //Get the response
                 using (WebResponse wr = fileReq.GetResponse()) {
                     Stream istream = wr.GetResponseStream();

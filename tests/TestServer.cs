@@ -17,12 +17,19 @@ namespace TelteTia.Tests
         {
             Directory.CreateDirectory(Data);
             File.WriteAllText(Path.Combine(Data, "accounts.txt"), accounts + "\n");
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            Port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            Port = FreePort();
             Server = new ScsServer.Server(Port, Data);
             Server.Start();
+        }
+
+        /// <summary>A loopback port where nothing listens.</summary>
+        public static int FreePort()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            return port;
         }
 
         /// <summary>Settings as after a first run that signed alice in with that session.</summary>

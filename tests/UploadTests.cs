@@ -99,5 +99,28 @@ namespace TelteTia.Tests
                 Assert.Empty(Directory.GetFileSystemEntries(server.Server.Root("alice")));
             }
         }
+
+        [Fact]
+        public void AServerThatCannotBeReachedEndsTheUploadWithAMessage()
+        {
+            Ui.ResetAddIn();
+            using (TestServer server = new TestServer("alice secret 1 1 1048576"))
+            {
+                server.SignedIn(server.Session());
+                Settings.Default.promptUploadDir = false;
+                string local = LocalFile("huge.bin", 24 * 1024 * 1024);
+                string down = "127.0.0.1:" + TestServer.FreePort() + "/web.php/1/alice";
+                // Lost while the chunks go: the chunk's error, then the upload is cancelled.
+                LinkTests.WithCompose("uploadBut", ui => ChooseFile(ui, local)
+                    .Then(() => Uploading(server) && (Settings.Default.baseURL = down) != null)
+                    .Box(DialogResult.OK)
+                    .Box("Upload is cancelled."));
+                // Lost before it begins: the begin call's plain message ends it.
+                server.SignedIn(server.Session());
+                LinkTests.WithCompose("uploadBut", ui => { Settings.Default.baseURL = down; ChooseFile(ui, local)
+                    .Box(DialogResult.OK)
+                    .Box("An error occurred while uploading, msg: cannot create request"); });
+            }
+        }
     }
 }
