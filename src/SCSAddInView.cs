@@ -80,19 +80,18 @@ namespace TelteTia
             }
             else
             {
-                // The password, the on/off flag and the Save call come before the expiry choice is
-                // assigned.
                 Properties.Settings.Default.passCode = passcodeText.Text;
                 Properties.Settings.Default.usePasscode = passcodeCheck.Checked;
-                Properties.Settings.Default.Save();
             }
             // Index 0 is the "∞" item and is stored as -1, the value the day label describes as
             // unlimited. Any other item is parsed from its text as a base-10 number, so selecting
-            // "15" stores 15.
+            // "15" stores 15; no item or text that is no number keeps the stored expiry.
+            short days;
             if (daysComb.SelectedIndex == 0)
                 Properties.Settings.Default.expireDays = -1;
-            else
-                Properties.Settings.Default.expireDays = Convert.ToInt16(daysComb.Text, 10);
+            else if (Int16.TryParse(daysComb.Text, out days))
+                Properties.Settings.Default.expireDays = days;
+            Properties.Settings.Default.Save();
 
             // Done closes the dialog with OK only here, once the parameters are accepted.
             this.DialogResult = DialogResult.OK;

@@ -719,6 +719,7 @@ namespace TelteTia
             loginWorker.DoWork += new DoWorkEventHandler(worker_login);
             loginWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(worker_loginCompleted);
             getLevelWorker.DoWork += new DoWorkEventHandler(worker_getLevel);
+            getLevelWorker.WorkerSupportsCancellation = true;
             daysComb.SelectedIndex = 0;
             saveBut.Text = SCSStrings.button_save;
             closeBut.Text = SCSStrings.button_close;
@@ -1505,14 +1506,15 @@ namespace TelteTia
                     }
                 }
                 // Item 0 is "∞" and is stored as -1. The other items are their own day counts,
-                // parsed as base-10 integers.
+                // parsed as base-10 integers; text that is no number keeps the stored expiry.
+                short days;
                 if (daysComb.SelectedIndex == 0)
                 {
                     Settings.Default.expireDays = -1;
                 }
-                else
+                else if (Int16.TryParse(daysComb.Text, out days))
                 {
-                    Settings.Default.expireDays = Convert.ToInt16(daysComb.Text, 10);
+                    Settings.Default.expireDays = days;
                 }
             }
             Settings.Default.Save();
@@ -1776,17 +1778,22 @@ namespace TelteTia
         private void worker_login(object sender, DoWorkEventArgs e)
         {
             SCSglobals.SCSLogger("(API)post login", 3);
+            // The worker runs off the window's thread, so the fields are read, and its boxes
+            // shown, on that thread through Invoke.
+            string server = "", port = "", user = "", pwd = "";
+            bool ssl = false;
+            this.Invoke(new MethodInvoker(() => { server = serverText.Text; port = portText.Text; user = userText.Text; pwd = pwdText.Text; ssl = SSLCheck.Checked; }));
             // The API base is built from server, port and account, with no scheme; apiScheme()
             // adds the scheme per request. For example, server "host", port "443" and user "u1"
             // give "host:443/web.php/1/u1".
-            Settings.Default.baseURL = serverText.Text + ":" + portText.Text + "/web.php/1/" + userText.Text;
-            Settings.Default.username = userText.Text;
-            Settings.Default.port = portText.Text;
-            Settings.Default.useSSL = SSLCheck.Checked;
-            Settings.Default.server = serverText.Text;
+            Settings.Default.baseURL = server + ":" + port + "/web.php/1/" + user;
+            Settings.Default.username = user;
+            Settings.Default.port = port;
+            Settings.Default.useSSL = ssl;
+            Settings.Default.server = server;
             Settings.Default.Save();
 
-            if (SSLCheck.Checked)
+            if (ssl)
             {
                 // The certificate callback is process-wide on ServicePointManager, so it affects
                 // every later HTTPS request in the add-in, not just this login. It accepts a
@@ -1807,7 +1814,7 @@ namespace TelteTia
             string method = "POST";
             // The password is percent-escaped so that '&', '=' or '+' in it cannot split or change
             // the form body.
-            string thePostData = "userPwd=" + Uri.EscapeDataString(pwdText.Text) + "&deviceType=outlook";
+            string thePostData = "userPwd=" + Uri.EscapeDataString(pwd) + "&deviceType=outlook";
             HttpWebRequest mReq = SCSglobals.generateHttpReq(getAPI, method, thePostData, false);
             if (mReq == null)
             {
@@ -1829,16 +1836,16 @@ namespace TelteTia
                     if (data.ContainsKey("owner"))
                     {
                         Settings.Default.username = data["owner"].ToString();
-                        Settings.Default.userDisplayName = userText.Text;
+                        Settings.Default.userDisplayName = user;
                         // When the server returns an owner, the base URL and stored username
                         // switch to that owner. The typed name is kept only as the display name
                         // shown in userText.
-                        Settings.Default.baseURL = serverText.Text + ":" + portText.Text + "/web.php/1/" + data["owner"].ToString();
+                        Settings.Default.baseURL = server + ":" + port + "/web.php/1/" + data["owner"].ToString();
                     }
                     else
                     {
-                        Settings.Default.username = userText.Text;
-                        Settings.Default.userDisplayName = userText.Text;
+                        Settings.Default.username = user;
+                        Settings.Default.userDisplayName = user;
                     }
                     SCSglobals.SCSLogger("(API)post login success", 3);
                     // The session id and isLogin are written only on retCode "0". Every other path
@@ -1852,14 +1859,14 @@ namespace TelteTia
                 }
                 else
                 {
-                    MessageBox.Show(data["retMsg"].ToString());
+                    this.Invoke(new MethodInvoker(() => MessageBox.Show(data["retMsg"].ToString())));
                     e.Cancel = true;
                 }
                 mReq.GetResponse().Close();
             }
             catch (WebException err)
             {
-                MessageBox.Show("Message: " + err.Message);
+                this.Invoke(new MethodInvoker(() => MessageBox.Show("Message: " + err.Message)));
                 e.Cancel = true;
             }
         }
@@ -1996,7 +2003,7 @@ namespace TelteTia
                 }
                 else
                 {
-                    MessageBox.Show("get user level - return message: " + data["retMsg"]);
+                    this.Invoke(new MethodInvoker(() => MessageBox.Show("get user level - return message: " + data["retMsg"])));
                 }
                 mReq.GetResponse().Close();
             }

@@ -84,13 +84,11 @@ namespace TelteTia.Tests
                             HostAddressEntry.Smtp("erin@example.com"),
                             HostAddressEntry.DistributionList("inner@corp.example", HostAddressEntry.ExchangeUser("/o=corp/cn=frank", "frank@corp.example"))));
                     });
-                DateTime day = DateTime.Now.Date.AddDays(7).AddHours(23).AddMinutes(59).AddSeconds(59).AddHours(-8);
-                int expiry = (int)(day - new DateTime(1970, 1, 1)).TotalSeconds;
                 Assert.Equal(2, server.Server.Stored.Links.Count);
                 foreach (ScsServer.Server.Link link in server.Server.Stored.Links.Values)
                 {
                     Assert.Equal(new[] { "carol@example.com", "dave@corp.example", "erin@example.com", "frank@corp.example" }, link.reader.Split(',').OrderBy(r => r));
-                    Assert.Equal(expiry, link.expireTime);
+                    Assert.Equal(Expiry(7), link.expireTime);
                     Assert.Equal("s3cret", link.token);
                 }
                 string sent = File.ReadAllText(Sent(server).Single());
@@ -98,6 +96,28 @@ namespace TelteTia.Tests
                 Assert.DoesNotContain(SCSglobals.SCSLinkFooter, sent);
                 foreach (ScsServer.Server.Link link in server.Server.Stored.Links.Values)
                     Assert.Contains("http://127.0.0.1/link.php/alice/page/" + link.id + "\"", sent);
+                Settings.Default.Reload();
+                Assert.Equal(7, Settings.Default.expireDays);
+            }
+        }
+
+        /// <summary>The server's expiry time for a link that ends that many days from today.</summary>
+        private static int Expiry(int days)
+        {
+            DateTime day = DateTime.Now.Date.AddDays(days).AddHours(23).AddMinutes(59).AddSeconds(59).AddHours(-8);
+            return (int)(day - new DateTime(1970, 1, 1)).TotalSeconds;
+        }
+
+        [Fact]
+        public void AnExpiryThatIsNoItemOfTheListIsKept()
+        {
+            Ui.ResetAddIn();
+            using (TestServer server = ServerWithDocs())
+            {
+                Settings.Default.expireDays = 2;
+                WithLinkedMail(server, ui => ui.On("finalPrompt", p => Ui.Click(p, "doneBot")), mail => mail.To.Text = "carol@example.com");
+                Assert.Single(Sent(server));
+                Assert.All(server.Server.Stored.Links.Values, l => Assert.Equal(Expiry(2), l.expireTime));
             }
         }
 

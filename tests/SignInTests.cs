@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using OutlookHost;
 using Xunit;
@@ -80,6 +83,43 @@ namespace TelteTia.Tests
                 Assert.Empty(server.Server.Stored.Sessions);
                 Assert.False(Settings.Default.isLogin);
                 Assert.Equal("", Settings.Default.sid);
+            }
+        }
+
+        /// <summary>Compares session ids as the server's own lookup does, and acts once on the next lookup.</summary>
+        private sealed class OnLookup : IEqualityComparer<string>
+        {
+            public Action Once;
+            public bool Equals(string a, string b) { return a == b; }
+            public int GetHashCode(string s) { Action act = Once; Once = null; if (act != null) act(); return s.GetHashCode(); }
+        }
+
+        [Fact]
+        public void LogoutWhileTheLevelIsFetchedEndsTheSession()
+        {
+            Ui.ResetAddIn();
+            using (TestServer server = new TestServer())
+            {
+                server.SignedIn(server.Session());
+                string live = Settings.Default.baseURL;
+                Settings.Default.TTL = 3000;
+                TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+                silent.Start();
+                WithObbeTorWindow(ui =>
+                {
+                    // Once the usage call has reached the server, the server goes silent: the level fetch waits.
+                    OnLookup hook = new OnLookup();
+                    server.Server.Stored.Sessions = new Dictionary<string, string>(server.Server.Stored.Sessions, hook);
+                    hook.Once = () => Settings.Default.baseURL = "127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/web.php/1/alice";
+                    ui.Then(() => Ui.Find("SCSMain") != null && Ui.Get<BackgroundWorker>(Ui.Find("SCSMain"), "getLevelWorker").IsBusy)
+                      .On("SCSMain", m => { Settings.Default.baseURL = live; Ui.Click(m, "loginBut"); })
+                      .Box(SCSStrings.message_logout)
+                      .Then(() => !Ui.Get<BackgroundWorker>(Ui.Find("SCSMain"), "getLevelWorker").IsBusy)
+                      .On("SCSMain", m => m.Close());
+                });
+                silent.Stop();
+                Assert.Empty(server.Server.Stored.Sessions);
+                Assert.False(Settings.Default.isLogin);
             }
         }
 
