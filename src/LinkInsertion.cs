@@ -28,7 +28,7 @@ namespace TelteTia
         String imgSrc = "";
 
         [DllImport("shell32.dll", EntryPoint = "ExtractIconEx")]
-        private static extern uint ExtractIconEx(string lpszFile, int nIconIndex, int[] phiconLarge, int[] phiconSmall, uint nIcons);
+        private static extern uint ExtractIconEx(string lpszFile, int nIconIndex, IntPtr[] phiconLarge, IntPtr[] phiconSmall, uint nIcons);
 
         public LinkInsertion()
         {
@@ -183,24 +183,24 @@ namespace TelteTia
                 e.Cancel = true;
                 return;
             }
-            e.Result = result + "?" + arguments[0];
+            e.Result = new Object[] { result, arguments[0] };
         }
 
         private void worker_getContentCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             if (!e.Cancelled)
             {
-                String result = e.Result as String;
-                String ret = result.Split('?')[0];
+                Object[] result = e.Result as Object[];
+                String ret = result[0] as String;
                 TreeNode temp;
-                if(result.Split('?')[1] == "")   // root
+                if(result[1] as String == "")   // root
                 {
                     temp = filesTree.Nodes[0];
                 }
                 else
                 {
                     
-                    temp = findNodeByPath(result.Split('?')[1]);
+                    temp = findNodeByPath(result[1] as String);
 
 
                 }
@@ -423,10 +423,10 @@ namespace TelteTia
 
             try
             {
-                int[] large = new int[1];
-                int[] small = new int[1];
+                IntPtr[] large = new IntPtr[1];
+                IntPtr[] small = new IntPtr[1];
                 ExtractIconEx(bits[0], int.Parse(bits[1]), large, small, 1);
-                IntPtr iconPtr = new IntPtr(small[0]);
+                IntPtr iconPtr = small[0];
                 ic = Icon.FromHandle(iconPtr);
 
             }
@@ -441,10 +441,10 @@ namespace TelteTia
 
             try
             {
-                int[] large = new int[1];
-                int[] small = new int[1];
+                IntPtr[] large = new IntPtr[1];
+                IntPtr[] small = new IntPtr[1];
                 ExtractIconEx(bits[0], int.Parse(bits[1]), large, small, 1);
-                IntPtr iconPtr = new IntPtr(small[0]);
+                IntPtr iconPtr = small[0];
                 ic = Icon.FromHandle(iconPtr);
 
             }
@@ -459,10 +459,10 @@ namespace TelteTia
 
             try
             {
-                int[] large = new int[1];
-                int[] small = new int[1];
+                IntPtr[] large = new IntPtr[1];
+                IntPtr[] small = new IntPtr[1];
                 ExtractIconEx(bits[0], int.Parse(bits[1]), large, small, 1);
-                IntPtr iconPtr = new IntPtr(small[0]);
+                IntPtr iconPtr = small[0];
                 ic = Icon.FromHandle(iconPtr);
 
             }
@@ -476,10 +476,10 @@ namespace TelteTia
 
             try
             {
-                int[] large = new int[1];
-                int[] small = new int[1];
+                IntPtr[] large = new IntPtr[1];
+                IntPtr[] small = new IntPtr[1];
                 ExtractIconEx(bits[0], int.Parse(bits[1]), large, small, 1);
-                IntPtr iconPtr = new IntPtr(small[0]);
+                IntPtr iconPtr = small[0];
                 ic = Icon.FromHandle(iconPtr);
 
             }

@@ -34,7 +34,7 @@ namespace TelteTia
         private ToolStripMenuItem menu_newFolder;
 
         [DllImport("shell32.dll", EntryPoint = "ExtractIconEx")]
-        private static extern uint ExtractIconEx(string lpszFile, int nIconIndex, int[] phiconLarge, int[] phiconSmall, uint nIcons);
+        private static extern uint ExtractIconEx(string lpszFile, int nIconIndex, IntPtr[] phiconLarge, IntPtr[] phiconSmall, uint nIcons);
 
         public UploadFolder()
         {
@@ -81,12 +81,12 @@ namespace TelteTia
             Icon flagicon = this.Icon;
             try
             {
-                int[] phiconLarge = new int[1];
-                int[] phiconSmall = new int[1];
+                IntPtr[] phiconLarge = new IntPtr[1];
+                IntPtr[] phiconSmall = new IntPtr[1];
                 // Reads the small icon at the given index of shell32.dll into phiconSmall[0]. Only
                 // one icon is asked for.
                 ExtractIconEx(shell32Path_parts[0], Int32.Parse(shell32Path_parts[1]), phiconLarge, phiconSmall, 1);
-                IntPtr intPtr = new IntPtr(phiconSmall[0]);
+                IntPtr intPtr = phiconSmall[0];
                 flagicon = Icon.FromHandle(intPtr);
             }
             catch
@@ -100,10 +100,10 @@ namespace TelteTia
             shell32Path_parts = shell32Path.Split(',');
             try
             {
-                int[] phiconLarge = new int[1];
-                int[] phiconSmall = new int[1];
+                IntPtr[] phiconLarge = new IntPtr[1];
+                IntPtr[] phiconSmall = new IntPtr[1];
                 ExtractIconEx(shell32Path_parts[0], Int32.Parse(shell32Path_parts[1]), phiconLarge, phiconSmall, 1);
-                IntPtr intPtr = new IntPtr(phiconSmall[0]);
+                IntPtr intPtr = phiconSmall[0];
                 flagicon = Icon.FromHandle(intPtr);
             }
             catch
@@ -117,10 +117,10 @@ namespace TelteTia
             shell32Path_parts = shell32Path.Split(',');
             try
             {
-                int[] phiconLarge = new int[1];
-                int[] phiconSmall = new int[1];
+                IntPtr[] phiconLarge = new IntPtr[1];
+                IntPtr[] phiconSmall = new IntPtr[1];
                 ExtractIconEx(shell32Path_parts[0], Int32.Parse(shell32Path_parts[1]), phiconLarge, phiconSmall, 1);
-                IntPtr intPtr = new IntPtr(phiconSmall[0]);
+                IntPtr intPtr = phiconSmall[0];
                 flagicon = Icon.FromHandle(intPtr);
             }
             catch
@@ -133,10 +133,10 @@ namespace TelteTia
             shell32Path_parts = shell32Path.Split(',');
             try
             {
-                int[] phiconLarge = new int[1];
-                int[] phiconSmall = new int[1];
+                IntPtr[] phiconLarge = new IntPtr[1];
+                IntPtr[] phiconSmall = new IntPtr[1];
                 ExtractIconEx(shell32Path_parts[0], Int32.Parse(shell32Path_parts[1]), phiconLarge, phiconSmall, 1);
-                IntPtr intPtr = new IntPtr(phiconSmall[0]);
+                IntPtr intPtr = phiconSmall[0];
                 flagicon = Icon.FromHandle(intPtr);
             }
             catch
@@ -286,11 +286,9 @@ namespace TelteTia
                 e.Cancel = true;
                 return;
             }
-            // The listing and the requested path travel back as one string, "body?path", and the
-            // completed handler splits it on '?'. This only works if neither the body nor the path
-            // contains a '?'. For example, a body of {...} and a path of "/docs/a/" give
-            // "{...}?/docs/a/". An empty path means the root.
-            e.Result = dataString + "?" + param[0];
+            // The listing and the requested path travel back as a pair, { body, path }. An empty
+            // path means the root.
+            e.Result = new object[] { dataString, param[0] };
         }
 
         /// <summary>
@@ -326,15 +324,15 @@ namespace TelteTia
             {
                 // RunWorkerCompleted runs on the UI thread when the worker was started from it, so
                 // the tree can be changed here directly.
-                string dataString = (string)(e.Result as string).Split('?')[0];
+                string dataString = (string)(e.Result as object[])[0];
                 TreeNode selectedNode;
-                if ((e.Result as string).Split('?')[1] == "")
+                if ((string)(e.Result as object[])[1] == "")
                 {
                     selectedNode = this.folderTree.Nodes[0];
                 }
                 else
                 {
-                    selectedNode = this.findNodeByPath((e.Result as string).Split('?')[1]);
+                    selectedNode = this.findNodeByPath((string)(e.Result as object[])[1]);
                 }
 
                 JavaScriptSerializer js = new JavaScriptSerializer();

@@ -39,6 +39,7 @@ namespace TelteTia.Tests
             {
                 string root = server.Server.Root("alice");
                 Directory.CreateDirectory(Path.Combine(root, "docs"));
+                Directory.CreateDirectory(Path.Combine(root, "why?"));
                 File.WriteAllText(Path.Combine(root, "readme.txt"), "not a folder");
                 server.SignedIn(server.Session());
                 Settings.Default.promptUploadDir = false;
@@ -48,7 +49,7 @@ namespace TelteTia.Tests
                     .Then(() => Ui.Find("UploadFolder") != null && Child(Root(Ui.Find("UploadFolder"), "folderTree"), "docs") != null)
                     .On("UploadFolder", d =>
                     {
-                        Assert.Equal(new[] { "docs" }, Root(d, "folderTree").Nodes.Cast<TreeNode>().Select(n => n.Text));
+                        Assert.Equal(new[] { "docs", "why?" }, Root(d, "folderTree").Nodes.Cast<TreeNode>().Select(n => n.Text));
                         Child(Root(d, "folderTree"), "docs").Expand();
                     })
                     .Then(() => Child(Child(Root(Ui.Find("UploadFolder"), "folderTree"), "docs"), SCSStrings.label_empty) != null)
@@ -74,6 +75,9 @@ namespace TelteTia.Tests
                         Ui.Click(m, "applyBut");
                         Assert.True(Settings.Default.usePasscode);
                         Assert.Equal("1234", Settings.Default.passCode);
+                        Assert.Equal(7, Settings.Default.expireDays);
+                        Ui.Get<ComboBox>(m, "daysComb").Text = "a week";
+                        Ui.Click(m, "applyBut");
                         Assert.Equal(7, Settings.Default.expireDays);
                         Ui.Get<TextBox>(m, "passcodeText").Text = "";
                         Ui.Click(m, "applyBut");
