@@ -313,7 +313,7 @@ namespace TelteTia
                 string genLinkByFileIDURL = "http://" + Properties.Settings.Default.baseURL + "/link/?";
                 string genLinkByFileIDMethod = "POST";
                 string genLinkByFileIDParams = "path=" + System.Uri.EscapeDataString(path)
-                    + "&reader=" + Properties.Settings.Default.username 
+                    + "&reader=" + Uri.EscapeDataString(Properties.Settings.Default.username)
                     + "&expireTime=-1"
                     + "&status=1";
                 HttpWebRequest genLinkByFileIDRequest = SCSglobals.generateHttpReq(genLinkByFileIDURL, genLinkByFileIDMethod, genLinkByFileIDParams, true);

@@ -224,6 +224,7 @@ namespace TelteTia
                                 temp.Nodes.Add(new TreeNode( SCSStrings.label_empty));
                                 temp.Nodes[0].ImageIndex = 3;
                                 temp.Nodes[0].SelectedImageIndex = 3;
+                                UseWaitCursor = false;
                                 return;
                             }
                             temp.Nodes.Clear();
@@ -600,7 +601,7 @@ namespace TelteTia
                 String url = ("http://" + Properties.Settings.Default.baseURL + "/link/?");
 
                 String method = "POST";
-                String body = "path=" + Uri.EscapeDataString(path) + "&reader=" + Properties.Settings.Default.username + "&expireTime=-1&status=1";
+                String body = "path=" + Uri.EscapeDataString(path) + "&reader=" + Uri.EscapeDataString(Properties.Settings.Default.username) + "&expireTime=-1&status=1";
 
                 HttpWebRequest webReq = SCSglobals.generateHttpReq(url, method, body, true);
                 if (webReq == null)

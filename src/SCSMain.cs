@@ -1907,9 +1907,9 @@ namespace TelteTia
                     }
                     pwdText.Text = "";
                     loginStates();
-                    // A device is registered only when the serialized DID does not already contain
-                    // the username. Otherwise usage is fetched at once.
-                    if (!string.IsNullOrEmpty(Settings.Default.DID) && Settings.Default.DID.Contains(Settings.Default.username))
+                    // A device is registered only when the DID list holds no entry for the
+                    // username. Otherwise usage is fetched at once.
+                    if (!string.IsNullOrEmpty(Settings.Default.DID) && SCSglobals.Deserialize<List<string>>(Settings.Default.DID).Exists(d => d.Split('|')[0] == Settings.Default.username))
                     {
                         getUsageWorker.RunWorkerAsync();
                     }

@@ -166,29 +166,31 @@ namespace TelteTia
 			if (_iStartAlpha < 0) _iStartAlpha = 0;
 			if (_iStartAlpha > 255) _iStartAlpha = 255;
 			float l = (float)(_DrawRect.Height * _dLightPoint);
-			_G.FillRectangle(new SolidBrush(Color.White), _DrawRect);
+			using (SolidBrush white = new SolidBrush(Color.White))
+				_G.FillRectangle(white, _DrawRect);
 			RectangleF r1 = new RectangleF(_DrawRect.X, _DrawRect.Y, _DrawRect.Width, l);
 			RectangleF r2 = new RectangleF(_DrawRect.X, _DrawRect.Y + l, _DrawRect.Width, _DrawRect.Height - l);
 			LinearGradientBrush b1 = new LinearGradientBrush(r1, Color.FromArgb(_iStartAlpha, _BaseColor), Color.FromArgb(_iLightAlpha, _BaseColor), 90);
 			LinearGradientBrush b2 = new LinearGradientBrush(r2, Color.FromArgb(_iLightAlpha, _BaseColor), Color.FromArgb(_iDarkAlpha, _BaseColor), 90);
 			_G.FillRectangle(b1, r1);
 			_G.FillRectangle(b2, r2);
+			b1.Dispose();
+			b2.Dispose();
 		}
 
 		public static void drawBorder(Rectangle R, Graphics G, Color C)
 		{
-			Pen P = new Pen(C);
 			int offset = 3;
-			// The border is moved out 3 px up and left but only grows by 3, so the right and
-			// bottom edges sit at R's own right and bottom.
-			G.DrawRectangle(P, new Rectangle(R.X - offset, R.Y - offset, R.Width + offset, R.Height + offset));
+			// The border is moved out 3 px on every side.
+			using (Pen P = new Pen(C))
+				G.DrawRectangle(P, new Rectangle(R.X - offset, R.Y - offset, R.Width + 2 * offset, R.Height + 2 * offset));
 		}
 		
 		public static void drawBorder(Rectangle R, Graphics G)
 		{
-			Pen P = new Pen(Color.Gray);
 			int offset = 3;
-			G.DrawRectangle(P, new Rectangle(R.X - offset, R.Y - offset, R.Width + offset, R.Height + offset));
+			using (Pen P = new Pen(Color.Gray))
+				G.DrawRectangle(P, new Rectangle(R.X - offset, R.Y - offset, R.Width + 2 * offset, R.Height + 2 * offset));
 		}
 
 		public static HttpWebRequest generateHttpReq(string URL, string METHOD, string PARAM, bool needDID)
@@ -297,7 +299,7 @@ namespace TelteTia
 			}
 			httpreq.ContentType = "application/x-www-form-urlencoded";
 			// The body is written here, so a non-GET request comes back with its request stream
-			// already open and its ContentLength fixed. The caller has only to call GetResponse.
+			// already written and closed and its ContentLength fixed. The caller has only to call GetResponse.
 			// On a write WebException the user sees a message box and null is returned.
 			if (METHOD != "GET")
 			{
@@ -307,6 +309,7 @@ namespace TelteTia
 				{
 					var writeStream = httpreq.GetRequestStream();
 					writeStream.Write(postData, 0, postData.Length);
+					writeStream.Close();
 				}
 				catch (WebException e)
 				{

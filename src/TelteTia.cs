@@ -146,6 +146,9 @@ namespace TelteTia {
                             if (-1 == htmlCloseSign) {
                                 htmlCloseSign = currentMail.Body.IndexOf("\"", linkStart + 1);
                             }
+                            if (-1 == htmlCloseSign) {
+                                htmlCloseSign = currentMail.Body.Length;
+                            }
                             fullLink = currentMail.Body.Substring(linkStart, htmlCloseSign - linkStart);
                             if ( fullLink.Contains("&SCSUpdate=true") ){
                                 linkItem = fullLink.Replace(linkPrefix + "/page/","").Replace("&SCSUpdate=true","");
@@ -155,6 +158,9 @@ namespace TelteTia {
                             linkEnd = currentMail.Body.IndexOf(">", linkStart + 1);
                             if (-1 == linkEnd) {
                                 linkEnd = currentMail.Body.IndexOf("\"", linkStart + 1);
+                            }
+                            if (-1 == linkEnd) {
+                                linkEnd = currentMail.Body.Length;
                             }
                             startNumber = currentMail.Body.IndexOf(linkPrefix, linkEnd);
                         }
@@ -212,7 +218,7 @@ namespace TelteTia {
                             string readerGroup = file.reader;
                             String[] recipList = recips.Split(',');
                             for (int i = 0; i<recipList.Length; i++ ){
-                                if (!readerGroup.Contains(recipList[i]))
+                                if (recipList[i] != "" && !("," + readerGroup + ",").Contains("," + recipList[i] + ","))
                                 {
                                     if (readerGroup != "")
                                     {
@@ -287,11 +293,11 @@ namespace TelteTia {
             }
             if (Properties.Settings.Default.usePasscode)
             {
-                postDataString = "reader=" + readers + "&expireTime=" + effDateStr + "&token=" + Properties.Settings.Default.passCode + "&status=1";
+                postDataString = "reader=" + Uri.EscapeDataString(readers) + "&expireTime=" + effDateStr + "&token=" + Uri.EscapeDataString(Properties.Settings.Default.passCode) + "&status=1";
             }
             else
             {
-                postDataString = "reader=" + readers + "&expireTime=" + effDateStr + "&status=1&token=";
+                postDataString = "reader=" + Uri.EscapeDataString(readers) + "&expireTime=" + effDateStr + "&status=1&token=";
             }
             updateHttpReq = SCSglobals.generateHttpReq(url, methodType, postDataString, true);
             if (updateHttpReq == null)

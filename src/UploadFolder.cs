@@ -680,6 +680,7 @@ namespace TelteTia
                             }
                         }
                         Properties.Settings.Default.DID = SCSglobals.Serialize(did);
+                        Properties.Settings.Default.closeMain = true;
 
                         Properties.Settings.Default.Save();
                         this.Close();
