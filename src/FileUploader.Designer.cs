@@ -5,7 +5,7 @@ namespace TelteTia {
         /// </summary>
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.ProgressBar progressBar1;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button cancelBut;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -26,19 +26,19 @@ namespace TelteTia {
         /// </summary>
         private void InitializeComponent() {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FileUploader));
-            this.button1 = new System.Windows.Forms.Button();
+            this.cancelBut = new System.Windows.Forms.Button();
             this.progressBar1 = new System.Windows.Forms.ProgressBar();
             this.backgroundWorker1 = new System.ComponentModel.BackgroundWorker();
             this.SuspendLayout();
             // 
-            // button1
+            // cancelBut
             // 
-            resources.ApplyResources(this.button1, "button1");
-            this.button1.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(146)))), ((int)(((byte)(185)))));
-            this.button1.FlatAppearance.BorderSize = 2;
-            this.button1.Name = "button1";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            resources.ApplyResources(this.cancelBut, "cancelBut");
+            this.cancelBut.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(146)))), ((int)(((byte)(185)))));
+            this.cancelBut.FlatAppearance.BorderSize = 2;
+            this.cancelBut.Name = "cancelBut";
+            this.cancelBut.UseVisualStyleBackColor = true;
+            this.cancelBut.Click += new System.EventHandler(this.cancelBut_Click);
             // 
             // progressBar1
             // 
@@ -59,13 +59,13 @@ namespace TelteTia {
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.progressBar1);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.cancelBut);
             this.DoubleBuffered = true;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "FileUploader";
-            this.Shown += new System.EventHandler(this.UploadingForLink_Shown);
+            this.Shown += new System.EventHandler(this.FileUploader_Shown);
             this.ResumeLayout(false);
 
         }

@@ -63,7 +63,7 @@ namespace TelteTia
             
             imgSrc = this.attFileSrc;
 
-            button1.Text = SCSStrings.button_Cancel;
+            cancelBut.Text = SCSStrings.button_Cancel;
             this.Text = SCSStrings.winTitle_fileUploader;
             this.filename = filename;
             this.fullFilePath = fullFilePath;
@@ -72,14 +72,14 @@ namespace TelteTia
             this.mMail = insp.CurrentItem as Microsoft.Office.Interop.Outlook.MailItem;
         }
 
-        private void button1_Click(object sender, EventArgs e) {
+        private void cancelBut_Click(object sender, EventArgs e) {
             if (backgroundWorker1.IsBusy) {
                 SCSglobals.SCSLogger("canceling upload", 3);
                 backgroundWorker1.CancelAsync();
             }
         }
 
-        private void UploadingForLink_Shown(object sender, EventArgs e)
+        private void FileUploader_Shown(object sender, EventArgs e)
         {
             if (NetworkInterface.GetIsNetworkAvailable())
             {
@@ -699,24 +699,24 @@ namespace TelteTia
                 string beginChunkResult = beginChunkUpload();
 
                 JavaScriptSerializer objSerial = new JavaScriptSerializer();
-                Dictionary<string, object> endChunkResult;
+                Dictionary<string, object> result;
                 try {
-                    endChunkResult = (Dictionary<string, object>)(objSerial.DeserializeObject(beginChunkResult));
+                    result = (Dictionary<string, object>)(objSerial.DeserializeObject(beginChunkResult));
                 } catch (ArgumentException) {
                     // beginChunkUpload answers a failed call with a plain message, not JSON
                     e.Result = beginChunkResult;
                     return;
                 }
-                SCSglobals.SCSLogger("(API)begin chunk upload success return message - "+endChunkResult["retMsg"], 4);
+                SCSglobals.SCSLogger("(API)begin chunk upload success return message - "+result["retMsg"], 4);
             
-                if (endChunkResult["retCode"].ToString() == "0")
+                if (result["retCode"].ToString() == "0")
                 {
                     SCSglobals.SCSLogger("(API)begin chunk upload success", 3);
 
-                    string token = endChunkResult["token"].ToString();
+                    string token = result["token"].ToString();
                     this.token = token;
 
-                    string prefix = endChunkResult["chunkPrefix"].ToString();
+                    string prefix = result["chunkPrefix"].ToString();
                     this.prefix = prefix;
 
                     //Open a Stream and decode a string from it
@@ -755,9 +755,9 @@ namespace TelteTia
                             e.Result = "cancelled";
                             break;
                         }
-                        endChunkResult = (Dictionary<string, object>)(objSerial.DeserializeObject(stateResult));
-                        SCSglobals.SCSLogger("(API)chunk upload for chunk - " + chunkID + " return message - " + endChunkResult["retMsg"], 4);
-                        if (endChunkResult["retCode"].ToString() == "0")
+                        result = (Dictionary<string, object>)(objSerial.DeserializeObject(stateResult));
+                        SCSglobals.SCSLogger("(API)chunk upload for chunk - " + chunkID + " return message - " + result["retMsg"], 4);
+                        if (result["retCode"].ToString() == "0")
                         {
                             SCSglobals.SCSLogger("(API)chunk upload for chunk - " + chunkID + " success", 3);
 
@@ -768,7 +768,7 @@ namespace TelteTia
                                 e.Result = "success";
                             }
                         }
-                        else if (endChunkResult["retCode"].ToString() == "22")
+                        else if (result["retCode"].ToString() == "22")
                         {
                             DialogResult resetMKDialogResult = MessageBox.Show(SCSStrings.retcode_mk_waiting, SCSStrings.dialog_title_warning, MessageBoxButtons.YesNo);
                             if (resetMKDialogResult == DialogResult.Yes)
@@ -784,7 +784,7 @@ namespace TelteTia
                             }
                             break;
                         }
-                        else if (endChunkResult["retCode"].ToString() == "-53")
+                        else if (result["retCode"].ToString() == "-53")
                         {
                             DialogResult resetMKDialogResult = MessageBox.Show(SCSStrings.retcode_mk_invalid, SCSStrings.dialog_title_warning, MessageBoxButtons.YesNo);
                             if (resetMKDialogResult == DialogResult.Yes)
@@ -800,7 +800,7 @@ namespace TelteTia
                             }
                             break;
                         }
-                        else if (endChunkResult["retCode"].ToString() == "-54")
+                        else if (result["retCode"].ToString() == "-54")
                         {
                             MessageBox.Show(SCSStrings.retcode_mk_required);
                             Properties.Settings.Default.sid = "";
@@ -809,7 +809,7 @@ namespace TelteTia
                             e.Result = "require";
                             break;
                         }
-                        else if (endChunkResult["retCode"].ToString() == "-24")
+                        else if (result["retCode"].ToString() == "-24")
                         {
                             Properties.Settings.Default.sid = "";
                             Properties.Settings.Default.isLogin = false;
@@ -817,11 +817,11 @@ namespace TelteTia
                             e.Result = "expired";
                             break;
                         }
-                        else if (endChunkResult["retCode"].ToString() == "19" || endChunkResult["retCode"].ToString() == "18") {
+                        else if (result["retCode"].ToString() == "19" || result["retCode"].ToString() == "18") {
                             e.Result = "blocked";
                             break;
                         }
-                        else if (endChunkResult["retCode"].ToString() == "-40" || endChunkResult["retCode"].ToString() == "20") {
+                        else if (result["retCode"].ToString() == "-40" || result["retCode"].ToString() == "20") {
                             MessageBox.Show(SCSStrings.retcode_no_device);
                             Properties.Settings.Default.sid = "";
                             Properties.Settings.Default.isLogin = false;
@@ -846,7 +846,7 @@ namespace TelteTia
                             break;
                         }
                         else {
-                            e.Result = endChunkResult["retMsg"];
+                            e.Result = result["retMsg"];
                             break;
                         }
                         if (backgroundWorker1.CancellationPending) {
@@ -860,7 +860,7 @@ namespace TelteTia
                         e.Cancel = true;
                     }
                 }
-                else if (endChunkResult["retCode"].ToString() == "22")
+                else if (result["retCode"].ToString() == "22")
                 {
                     DialogResult resetMKDialogResult = MessageBox.Show(SCSStrings.retcode_mk_waiting, SCSStrings.dialog_title_warning, MessageBoxButtons.YesNo);
                     if (resetMKDialogResult == DialogResult.Yes)
@@ -875,7 +875,7 @@ namespace TelteTia
                         e.Result = "waiting";
                     }
                 }
-                else if (endChunkResult["retCode"].ToString() == "-53")
+                else if (result["retCode"].ToString() == "-53")
                 {
                     DialogResult resetMKDialogResult = MessageBox.Show(SCSStrings.retcode_mk_invalid, SCSStrings.dialog_title_warning, MessageBoxButtons.YesNo);
                     if (resetMKDialogResult == DialogResult.Yes)
@@ -890,7 +890,7 @@ namespace TelteTia
                         e.Result = "invalid";
                     }
                 }
-                else if (endChunkResult["retCode"].ToString() == "-54")
+                else if (result["retCode"].ToString() == "-54")
                 {
                     MessageBox.Show(SCSStrings.retcode_mk_required);
                     Properties.Settings.Default.sid = "";
@@ -898,7 +898,7 @@ namespace TelteTia
                     Properties.Settings.Default.Save();
                     e.Result = "require";
                 }
-                else if (endChunkResult["retCode"].ToString() == "-40" || endChunkResult["retCode"].ToString() == "20") {
+                else if (result["retCode"].ToString() == "-40" || result["retCode"].ToString() == "20") {
                     MessageBox.Show(SCSStrings.retcode_no_device);
                     Properties.Settings.Default.sid = "";
                     Properties.Settings.Default.isLogin = false;
@@ -920,12 +920,12 @@ namespace TelteTia
                     Properties.Settings.Default.Save();
                     e.Result = "deleted";
                 }
-                else if (endChunkResult["retCode"].ToString() == "18" || endChunkResult["retCode"].ToString() == "19") {
+                else if (result["retCode"].ToString() == "18" || result["retCode"].ToString() == "19") {
                     e.Result = "blocked";
                 }
                 else
                 {
-                    e.Result = endChunkResult["retMsg"];
+                    e.Result = result["retMsg"];
                 }
             } 
             else {
@@ -1080,17 +1080,17 @@ namespace TelteTia
                 using (WebResponse wr = fileReq.GetResponse()) {
                     Stream istream = wr.GetResponseStream();
                     StreamReader sr = new StreamReader(istream);
-                    String strHtml = sr.ReadToEnd();
+                    String chunkResult = sr.ReadToEnd();
                     istream.Close();
                     sr.Close();
                     fileReq.GetResponse().Close();
                     fileReq = null;
 
-                    return strHtml;
+                    return chunkResult;
                 }
             }
-            catch (WebException missingZip) {
-                MessageBox.Show(missingZip.Message);
+            catch (WebException we) {
+                MessageBox.Show(we.Message);
                 if (backgroundWorker1.IsBusy) {
                     backgroundWorker1.CancelAsync();
                 }

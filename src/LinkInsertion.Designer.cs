@@ -28,9 +28,9 @@ namespace TelteTia
             this.getLinkToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.linkBut = new System.Windows.Forms.Button();
             this.fileLinkBut = new System.Windows.Forms.Button();
-            this.publiBut = new System.Windows.Forms.Button();
+            this.publicBut = new System.Windows.Forms.Button();
             this.contextMenuStrip_publicURL = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.publicURLToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.contextMenuStrip_fileLink.SuspendLayout();
             this.contextMenuStrip_all.SuspendLayout();
             this.contextMenuStrip_publicURL.SuspendLayout();
@@ -50,9 +50,9 @@ namespace TelteTia
             treeNode1});
             this.filesTree.Size = new System.Drawing.Size(314, 458);
             this.filesTree.TabIndex = 0;
-            this.filesTree.AfterCollapse += new System.Windows.Forms.TreeViewEventHandler(this.treeView1_AfterCollapse);
-            this.filesTree.AfterExpand += new System.Windows.Forms.TreeViewEventHandler(this.treeView1_AfterExpand);
-            this.filesTree.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.treeView1_NodeMouseClick);
+            this.filesTree.AfterCollapse += new System.Windows.Forms.TreeViewEventHandler(this.filesTree_AfterCollapse);
+            this.filesTree.AfterExpand += new System.Windows.Forms.TreeViewEventHandler(this.filesTree_AfterExpand);
+            this.filesTree.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.filesTree_NodeMouseClick);
             // 
             // closeBut
             // 
@@ -78,7 +78,7 @@ namespace TelteTia
             // 
             this.contextMenuStrip_fileLink.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.getLinkToolStripMenuItem});
-            this.contextMenuStrip_fileLink.Name = "contextMenuStrip1";
+            this.contextMenuStrip_fileLink.Name = "contextMenuStrip_fileLink";
             this.contextMenuStrip_fileLink.RenderMode = System.Windows.Forms.ToolStripRenderMode.System;
             this.contextMenuStrip_fileLink.Size = new System.Drawing.Size(119, 26);
             // 
@@ -94,7 +94,7 @@ namespace TelteTia
             this.contextMenuStrip_all.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.publicLinkToolStripMenuItem,
             this.getLinkToolStripMenuItem1});
-            this.contextMenuStrip_all.Name = "contextMenuStrip3";
+            this.contextMenuStrip_all.Name = "contextMenuStrip_all";
             this.contextMenuStrip_all.Size = new System.Drawing.Size(153, 70);
             // 
             // publicLinkToolStripMenuItem
@@ -139,34 +139,34 @@ namespace TelteTia
             this.fileLinkBut.UseVisualStyleBackColor = true;
             this.fileLinkBut.Click += new System.EventHandler(this.fileLinkBut_Click);
             // 
-            // publiBut
+            // publicBut
             // 
-            this.publiBut.Enabled = false;
-            this.publiBut.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(0, 146, 185);
-            this.publiBut.FlatAppearance.BorderSize = 2;
-            this.publiBut.Font = new System.Drawing.Font("Microsoft JhengHei", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
-            this.publiBut.Location = new System.Drawing.Point(126, 486);
-            this.publiBut.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
-            this.publiBut.Name = "publiBut";
-            this.publiBut.Size = new System.Drawing.Size(100, 34);
-            this.publiBut.TabIndex = 6;
-            this.publiBut.Text = "Public Link";
-            this.publiBut.UseVisualStyleBackColor = true;
-            this.publiBut.Click += new System.EventHandler(this.publiBut_Click);
+            this.publicBut.Enabled = false;
+            this.publicBut.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(0, 146, 185);
+            this.publicBut.FlatAppearance.BorderSize = 2;
+            this.publicBut.Font = new System.Drawing.Font("Microsoft JhengHei", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
+            this.publicBut.Location = new System.Drawing.Point(126, 486);
+            this.publicBut.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
+            this.publicBut.Name = "publicBut";
+            this.publicBut.Size = new System.Drawing.Size(100, 34);
+            this.publicBut.TabIndex = 6;
+            this.publicBut.Text = "Public Link";
+            this.publicBut.UseVisualStyleBackColor = true;
+            this.publicBut.Click += new System.EventHandler(this.publicBut_Click);
             // 
             // contextMenuStrip_publicURL
             // 
             this.contextMenuStrip_publicURL.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.toolStripMenuItem1});
-            this.contextMenuStrip_publicURL.Name = "contextMenuStrip3";
+            this.publicURLToolStripMenuItem});
+            this.contextMenuStrip_publicURL.Name = "contextMenuStrip_publicURL";
             this.contextMenuStrip_publicURL.Size = new System.Drawing.Size(136, 26);
             // 
-            // toolStripMenuItem1
+            // publicURLToolStripMenuItem
             // 
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.Size = new System.Drawing.Size(135, 22);
-            this.toolStripMenuItem1.Text = "Public Link";
-            this.toolStripMenuItem1.Click += new System.EventHandler(this.publicLinkToolStripMenuItem_Click);
+            this.publicURLToolStripMenuItem.Name = "publicURLToolStripMenuItem";
+            this.publicURLToolStripMenuItem.Size = new System.Drawing.Size(135, 22);
+            this.publicURLToolStripMenuItem.Text = "Public Link";
+            this.publicURLToolStripMenuItem.Click += new System.EventHandler(this.publicLinkToolStripMenuItem_Click);
             // 
             // LinkInsertion
             // 
@@ -177,7 +177,7 @@ namespace TelteTia
             this.Controls.Add(this.filesTree);
             this.Controls.Add(this.closeBut);
             this.Controls.Add(this.fileLinkBut);
-            this.Controls.Add(this.publiBut);
+            this.Controls.Add(this.publicBut);
             this.Font = new System.Drawing.Font("Microsoft JhengHei", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Fixed3D;
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
@@ -188,8 +188,8 @@ namespace TelteTia
             this.Name = "LinkInsertion";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Link Insertion";
-            this.Load += new System.EventHandler(this.Form1_Load_1);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FileChooser_KeyDown);
+            this.Load += new System.EventHandler(this.LinkInsertion_Load);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.LinkInsertion_KeyDown);
             this.contextMenuStrip_fileLink.ResumeLayout(false);
             this.contextMenuStrip_all.ResumeLayout(false);
             this.contextMenuStrip_publicURL.ResumeLayout(false);
@@ -207,8 +207,8 @@ namespace TelteTia
         private System.Windows.Forms.ToolStripMenuItem getLinkToolStripMenuItem1;
         private System.Windows.Forms.Button linkBut;
         private System.Windows.Forms.Button fileLinkBut;
-        private System.Windows.Forms.Button publiBut;
+        private System.Windows.Forms.Button publicBut;
         private System.Windows.Forms.ContextMenuStrip contextMenuStrip_publicURL;
-        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem publicURLToolStripMenuItem;
     }
 }

@@ -56,14 +56,14 @@ namespace TelteTia
             imgSrc = attFileSrc;
 
             fileLinkBut.Text = SCSStrings.button_fileLink;
-            publiBut.Text = SCSStrings.button_publicURL;
+            publicBut.Text = SCSStrings.button_publicURL;
             closeBut.Text = SCSStrings.button_close;
 
             this.Text = SCSStrings.winTitle_linkInsertion;
             getLinkToolStripMenuItem.Text = SCSStrings.button_fileLink;
             getLinkToolStripMenuItem1.Text = SCSStrings.button_fileLink;
             publicLinkToolStripMenuItem.Text = SCSStrings.button_publicURL;
-            toolStripMenuItem1.Text = SCSStrings.button_publicURL;
+            publicURLToolStripMenuItem.Text = SCSStrings.button_publicURL;
 
             item = ctrl.Context as Microsoft.Office.Interop.Outlook.Inspector;
 
@@ -114,12 +114,12 @@ namespace TelteTia
 
         }
         
-        private void Form1_Load_1(object sender, EventArgs e)
+        private void LinkInsertion_Load(object sender, EventArgs e)
         {
             if (NetworkInterface.GetIsNetworkAvailable())
             {
                 fileLinkBut.Enabled = false;
-                publiBut.Enabled = false;
+                publicBut.Enabled = false;
                 setImageList();
 
                 filesTree.Nodes[0].Tag = null; //path
@@ -137,7 +137,7 @@ namespace TelteTia
 
         }
         //context when expand node
-        private void treeView1_AfterExpand(object sender, TreeViewEventArgs e)
+        private void filesTree_AfterExpand(object sender, TreeViewEventArgs e)
         {
             //change folder type icon
             e.Node.ImageIndex = 1;
@@ -491,7 +491,7 @@ namespace TelteTia
         }
 
 
-        private void FileChooser_KeyDown(object sender, KeyEventArgs e)
+        private void LinkInsertion_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyValue == 27)
             {
@@ -521,7 +521,7 @@ namespace TelteTia
 
         }
 
-        private void treeView1_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        private void filesTree_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
         {
             //select node
             this.filesTree.SelectedNode = e.Node;
@@ -530,7 +530,7 @@ namespace TelteTia
             if (e.Node.Tag == null)
             {
                 this.fileLinkBut.Enabled = false;
-                this.publiBut.Enabled = false;
+                this.publicBut.Enabled = false;
             }
             else if (o.path.ToLower().IndexOf("/public/") == 0)
             {
@@ -544,11 +544,11 @@ namespace TelteTia
                 }
                 if (Properties.Settings.Default.publicLinkPolicy == 0)
                 {
-                    this.publiBut.Enabled = false;
+                    this.publicBut.Enabled = false;
                 }
                 else
                 {
-                    this.publiBut.Enabled = true;
+                    this.publicBut.Enabled = true;
                 }
             }
             else
@@ -561,7 +561,7 @@ namespace TelteTia
                 {
                     this.fileLinkBut.Enabled = true;
                 }
-                this.publiBut.Enabled = false;
+                this.publicBut.Enabled = false;
             }
 
             
@@ -584,7 +584,7 @@ namespace TelteTia
 
         }
 
-        private void treeView1_AfterCollapse(object sender, TreeViewEventArgs e)
+        private void filesTree_AfterCollapse(object sender, TreeViewEventArgs e)
         {
             //change folder type icon
             e.Node.ImageIndex = 0;
@@ -1096,7 +1096,7 @@ namespace TelteTia
             }
         }
 
-        private void publiBut_Click(object sender, EventArgs e)
+        private void publicBut_Click(object sender, EventArgs e)
         {
             SCSglobals.SCSLogger("get public link to insert", 3);
             if (filesTree.SelectedNode.Tag != null)

@@ -42,7 +42,7 @@ namespace TelteTia
             this.linkBut.Image = global::TelteTia.Properties.Resources.icon_link;
             this.linkBut.Name = "linkBut";
             this.linkBut.ShowImage = true;
-            this.linkBut.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.button2_Click);
+            this.linkBut.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.linkBut_Click);
             // 
             // ObbeTorRibbon
             // 

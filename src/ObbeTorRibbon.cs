@@ -23,7 +23,7 @@ namespace TelteTia
             this.uploadBut.Label = SCSStrings.ribbon_uploadFile;
         }
 
-        private void button2_Click(object sender, RibbonControlEventArgs e)
+        private void linkBut_Click(object sender, RibbonControlEventArgs e)
         {
             // Link insertion is refused only when both the file-link and public-link policies are
             // 0. This check runs before the network test, so a user without permission sees that

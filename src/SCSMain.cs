@@ -29,7 +29,7 @@ namespace TelteTia
         private System.Windows.Forms.Button folderSelectBut;
         private System.Windows.Forms.CheckBox promptDirCheck;
         private System.Windows.Forms.CheckBox codeCheck;
-        private System.Windows.Forms.Label accessDays;
+        private System.Windows.Forms.Label dayLabel;
         private System.Windows.Forms.TextBox passcodeText;
         private System.Windows.Forms.TabPage loginPage;
         private System.Windows.Forms.Button loginBut;
@@ -57,10 +57,10 @@ namespace TelteTia
         private System.Windows.Forms.Button applyBut;
         private System.Windows.Forms.Label portLabel;
         private System.Windows.Forms.TextBox portText;
-        private System.Windows.Forms.Label proxyPortLab;
+        private System.Windows.Forms.Label proxyPortLabel;
         private System.Windows.Forms.TextBox proxyPortText;
         private System.Windows.Forms.ComboBox daysComb;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label linkSettingsLabel;
 
         protected override void Dispose(bool disposing)
         {
@@ -75,14 +75,14 @@ namespace TelteTia
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SCSMain));
             this.settingPage = new System.Windows.Forms.TabPage();
-            this.label1 = new System.Windows.Forms.Label();
+            this.linkSettingsLabel = new System.Windows.Forms.Label();
             this.daysComb = new System.Windows.Forms.ComboBox();
             this.uploadLabel = new System.Windows.Forms.Label();
             this.expireLabel = new System.Windows.Forms.Label();
             this.chosenFolderText = new System.Windows.Forms.TextBox();
             this.codeCheck = new System.Windows.Forms.CheckBox();
             this.folderSelectBut = new System.Windows.Forms.Button();
-            this.accessDays = new System.Windows.Forms.Label();
+            this.dayLabel = new System.Windows.Forms.Label();
             this.passcodeText = new System.Windows.Forms.TextBox();
             this.promptDirCheck = new System.Windows.Forms.CheckBox();
             this.closeBut = new System.Windows.Forms.Button();
@@ -95,7 +95,7 @@ namespace TelteTia
             this.serverPage = new System.Windows.Forms.TabPage();
             this.proxyCheck = new System.Windows.Forms.CheckBox();
             this.proxySection = new System.Windows.Forms.GroupBox();
-            this.proxyPortLab = new System.Windows.Forms.Label();
+            this.proxyPortLabel = new System.Windows.Forms.Label();
             this.proxyPortText = new System.Windows.Forms.TextBox();
             this.proxyValidateCheck = new System.Windows.Forms.CheckBox();
             this.proxyPwdLabel = new System.Windows.Forms.Label();
@@ -121,14 +121,14 @@ namespace TelteTia
             // 
             // settingPage
             // 
-            this.settingPage.Controls.Add(this.label1);
+            this.settingPage.Controls.Add(this.linkSettingsLabel);
             this.settingPage.Controls.Add(this.daysComb);
             this.settingPage.Controls.Add(this.uploadLabel);
             this.settingPage.Controls.Add(this.expireLabel);
             this.settingPage.Controls.Add(this.chosenFolderText);
             this.settingPage.Controls.Add(this.codeCheck);
             this.settingPage.Controls.Add(this.folderSelectBut);
-            this.settingPage.Controls.Add(this.accessDays);
+            this.settingPage.Controls.Add(this.dayLabel);
             this.settingPage.Controls.Add(this.passcodeText);
             this.settingPage.Controls.Add(this.promptDirCheck);
             this.settingPage.Font = new System.Drawing.Font("Microsoft JhengHei", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
@@ -143,16 +143,16 @@ namespace TelteTia
             this.settingPage.UseVisualStyleBackColor = true;
             this.settingPage.Paint += new System.Windows.Forms.PaintEventHandler(this.settingPage_Paint);
             // 
-            // label1
+            // linkSettingsLabel
             // 
-            this.label1.AutoSize = true;
-            this.label1.Font = new System.Drawing.Font("Microsoft JhengHei", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
-            this.label1.ForeColor = System.Drawing.Color.Gray;
-            this.label1.Location = new System.Drawing.Point(20, 120);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(88, 17);
-            this.label1.TabIndex = 21;
-            this.label1.Text = "Link Settings";
+            this.linkSettingsLabel.AutoSize = true;
+            this.linkSettingsLabel.Font = new System.Drawing.Font("Microsoft JhengHei", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
+            this.linkSettingsLabel.ForeColor = System.Drawing.Color.Gray;
+            this.linkSettingsLabel.Location = new System.Drawing.Point(20, 120);
+            this.linkSettingsLabel.Name = "linkSettingsLabel";
+            this.linkSettingsLabel.Size = new System.Drawing.Size(88, 17);
+            this.linkSettingsLabel.TabIndex = 21;
+            this.linkSettingsLabel.Text = "Link Settings";
             // 
             // daysComb
             // 
@@ -217,7 +217,7 @@ namespace TelteTia
             this.codeCheck.TabIndex = 6;
             this.codeCheck.Text = "Password";
             this.codeCheck.UseVisualStyleBackColor = true;
-            this.codeCheck.CheckedChanged += new System.EventHandler(this.pwdProtect_CheckedChanged);
+            this.codeCheck.CheckedChanged += new System.EventHandler(this.codeCheck_CheckedChanged);
             // 
             // folderSelectBut
             // 
@@ -233,15 +233,15 @@ namespace TelteTia
             this.folderSelectBut.UseVisualStyleBackColor = true;
             this.folderSelectBut.Click += new System.EventHandler(this.folderSelectBut_Click);
             // 
-            // accessDays
+            // dayLabel
             // 
-            this.accessDays.AutoSize = true;
-            this.accessDays.Font = new System.Drawing.Font("Microsoft JhengHei", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
-            this.accessDays.Location = new System.Drawing.Point(189, 190);
-            this.accessDays.Name = "accessDays";
-            this.accessDays.Size = new System.Drawing.Size(132, 17);
-            this.accessDays.TabIndex = 4;
-            this.accessDays.Text = "day(s) (-1: unlimited)";
+            this.dayLabel.AutoSize = true;
+            this.dayLabel.Font = new System.Drawing.Font("Microsoft JhengHei", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
+            this.dayLabel.Location = new System.Drawing.Point(189, 190);
+            this.dayLabel.Name = "dayLabel";
+            this.dayLabel.Size = new System.Drawing.Size(132, 17);
+            this.dayLabel.TabIndex = 4;
+            this.dayLabel.Text = "day(s) (-1: unlimited)";
             // 
             // passcodeText
             // 
@@ -283,7 +283,7 @@ namespace TelteTia
             this.closeBut.TabIndex = 2;
             this.closeBut.Text = "Close";
             this.closeBut.UseVisualStyleBackColor = true;
-            this.closeBut.Click += new System.EventHandler(this.saveButton_Click);
+            this.closeBut.Click += new System.EventHandler(this.closeBut_Click);
             // 
             // loginPage
             // 
@@ -400,7 +400,7 @@ namespace TelteTia
             // 
             // proxySection
             // 
-            this.proxySection.Controls.Add(this.proxyPortLab);
+            this.proxySection.Controls.Add(this.proxyPortLabel);
             this.proxySection.Controls.Add(this.proxyPortText);
             this.proxySection.Controls.Add(this.proxyValidateCheck);
             this.proxySection.Controls.Add(this.proxyPwdLabel);
@@ -421,16 +421,16 @@ namespace TelteTia
             this.proxySection.TabStop = false;
             this.proxySection.Paint += new System.Windows.Forms.PaintEventHandler(this.proxySection_Paint);
             // 
-            // proxyPortLab
+            // proxyPortLabel
             // 
-            this.proxyPortLab.AutoSize = true;
-            this.proxyPortLab.Font = new System.Drawing.Font("Microsoft JhengHei", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
-            this.proxyPortLab.ForeColor = System.Drawing.Color.Black;
-            this.proxyPortLab.Location = new System.Drawing.Point(440, 20);
-            this.proxyPortLab.Name = "proxyPortLab";
-            this.proxyPortLab.Size = new System.Drawing.Size(34, 17);
-            this.proxyPortLab.TabIndex = 23;
-            this.proxyPortLab.Text = "Port";
+            this.proxyPortLabel.AutoSize = true;
+            this.proxyPortLabel.Font = new System.Drawing.Font("Microsoft JhengHei", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
+            this.proxyPortLabel.ForeColor = System.Drawing.Color.Black;
+            this.proxyPortLabel.Location = new System.Drawing.Point(440, 20);
+            this.proxyPortLabel.Name = "proxyPortLabel";
+            this.proxyPortLabel.Size = new System.Drawing.Size(34, 17);
+            this.proxyPortLabel.TabIndex = 23;
+            this.proxyPortLabel.Text = "Port";
             // 
             // proxyPortText
             // 
@@ -619,7 +619,7 @@ namespace TelteTia
             this.saveBut.TabIndex = 19;
             this.saveBut.Text = "Save";
             this.saveBut.UseVisualStyleBackColor = true;
-            this.saveBut.Click += new System.EventHandler(this.serverSaveBut_Click);
+            this.saveBut.Click += new System.EventHandler(this.saveBut_Click);
             // 
             // tabControl1
             // 
@@ -735,7 +735,7 @@ namespace TelteTia
             portLabel.Text = SCSStrings.label_port;
             proxyCheck.Text = SCSStrings.check_proxy;
             proxySrvLabel.Text = SCSStrings.label_proxyServer;
-            proxyPortLab.Text = SCSStrings.label_port;
+            proxyPortLabel.Text = SCSStrings.label_port;
             proxyUserLabel.Text = SCSStrings.label_username;
             proxyPwdLabel.Text = SCSStrings.label_password;
             proxyValidateCheck.Text = SCSStrings.check_proxyValidate;
@@ -758,7 +758,7 @@ namespace TelteTia
             promptDirCheck.Text = SCSStrings.check_promptDir;
             codeCheck.Text = SCSStrings.check_passcode;
             expireLabel.Text = SCSStrings.label_expirePrefix;
-            accessDays.Text = SCSStrings.label_expireSuffix;
+            dayLabel.Text = SCSStrings.label_expireSuffix;
             settingPage.Text = SCSStrings.label_settingPage;
             settingPage.Tag = SCSStrings.label_settingPageTag;
             // closeMain is cleared at startup so that a flag left over from an earlier run does
@@ -770,7 +770,7 @@ namespace TelteTia
         #endregion
         #region event handler
 
-        private void pwdProtect_CheckedChanged(object sender, EventArgs e)
+        private void codeCheck_CheckedChanged(object sender, EventArgs e)
         {
             if (codeCheck.Checked)
             {
@@ -785,7 +785,7 @@ namespace TelteTia
             settingPage.Refresh();
         }
 
-        private void saveButton_Click(object sender, EventArgs e)
+        private void closeBut_Click(object sender, EventArgs e)
         {
             //changes in setting page have been already saved, so do nothing and close only
             this.Close();
@@ -1343,7 +1343,7 @@ namespace TelteTia
             e.Cancel = !(e.TabPage.Enabled);
         }
 
-        private void serverSaveBut_Click(object sender, EventArgs e)
+        private void saveBut_Click(object sender, EventArgs e)
         {
             this.saveSettings();
             this.Close();
@@ -1625,7 +1625,7 @@ namespace TelteTia
             serverLabel.Enabled = false;
             portLabel.Enabled = false;
             proxySrvLabel.Enabled = false;
-            proxyPortLab.Enabled = false;
+            proxyPortLabel.Enabled = false;
             loginBut.Enabled = true;
             serverText.Enabled = false;
             portText.Enabled = false;
@@ -1704,7 +1704,7 @@ namespace TelteTia
             serverLabel.Enabled = true;
             portLabel.Enabled = true;
             proxySrvLabel.Enabled = true;
-            proxyPortLab.Enabled = true;
+            proxyPortLabel.Enabled = true;
             serverText.Enabled = true;
             portText.Enabled = true;
             SSLCheck.Enabled = true;

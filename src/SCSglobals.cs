@@ -50,7 +50,7 @@ namespace TelteTia
 		/// <summary>
 		/// Accepts a server certificate only when there are no SSL policy errors at all.
 		/// </summary>
-		public static RemoteCertificateValidationCallback mIgnoreBadCertificates =
+		public static RemoteCertificateValidationCallback mRejectBadCertificates =
 				delegate(System.Object sender,
 				 X509Certificate certificate,
 				 X509Chain chain,

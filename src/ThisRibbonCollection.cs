@@ -10,7 +10,7 @@ namespace TelteTia {
                 base(factory) {
         }
         
-        internal ObbeTorRibbon Ribbon1 {
+        internal ObbeTorRibbon ObbeTorRibbon {
             get {
                 return this.GetRibbon<ObbeTorRibbon>();
             }

@@ -11,7 +11,7 @@ namespace TelteTia
         private System.Windows.Forms.Label dayLabel;
         private System.Windows.Forms.CheckBox passcodeCheck;
         private System.Windows.Forms.TextBox passcodeText;
-        private System.Windows.Forms.Button doneBot;
+        private System.Windows.Forms.Button doneBut;
         private System.Windows.Forms.Button cancelBut;
         private ComboBox daysComb;
 
@@ -20,12 +20,12 @@ namespace TelteTia
             this.InitializeComponent();
             this.Text = SCSStrings.winTitle_finalPrompt;
             this.cancelBut.Text = SCSStrings.button_Cancel;
-            this.doneBot.Text = SCSStrings.button_done;
+            this.doneBut.Text = SCSStrings.button_done;
             this.passcodeCheck.Text = SCSStrings.check_passcode;
             this.expireLabel.Text = SCSStrings.label_expirePrefix;
             this.dayLabel.Text = SCSStrings.label_expireSuffix;
-            this.doneBot.FlatAppearance.BorderSize = 2;
-            this.doneBot.FlatAppearance.BorderColor = Color.FromArgb(0, 146, 185);
+            this.doneBut.FlatAppearance.BorderSize = 2;
+            this.doneBut.FlatAppearance.BorderColor = Color.FromArgb(0, 146, 185);
             this.passcodeCheck.Checked = Properties.Settings.Default.usePasscode;
             // Setting Checked to false when it is already false raises no CheckedChanged, so the
             // handler never runs. Visibility is therefore set here directly, or the box would keep
@@ -168,7 +168,7 @@ namespace TelteTia
             this.dayLabel = new System.Windows.Forms.Label();
             this.passcodeCheck = new System.Windows.Forms.CheckBox();
             this.passcodeText = new System.Windows.Forms.TextBox();
-            this.doneBot = new System.Windows.Forms.Button();
+            this.doneBut = new System.Windows.Forms.Button();
             this.cancelBut = new System.Windows.Forms.Button();
             this.daysComb = new System.Windows.Forms.ComboBox();
             this.SuspendLayout();
@@ -220,19 +220,19 @@ namespace TelteTia
             this.passcodeText.Size = new System.Drawing.Size(190, 18);
             this.passcodeText.TabIndex = 3;
             // 
-            // doneBot
+            // doneBut
             // 
-            this.doneBot.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(0, 146, 185);
-            this.doneBot.FlatAppearance.BorderSize = 2;
-            this.doneBot.Font = new System.Drawing.Font("Microsoft JhengHei", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
-            this.doneBot.Location = new System.Drawing.Point(154, 138);
-            this.doneBot.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
-            this.doneBot.Name = "doneBot";
-            this.doneBot.Size = new System.Drawing.Size(100, 34);
-            this.doneBot.TabIndex = 4;
-            this.doneBot.Text = "Done";
-            this.doneBot.UseVisualStyleBackColor = true;
-            this.doneBot.Click += new System.EventHandler(this.doneBut_Click);
+            this.doneBut.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(0, 146, 185);
+            this.doneBut.FlatAppearance.BorderSize = 2;
+            this.doneBut.Font = new System.Drawing.Font("Microsoft JhengHei", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
+            this.doneBut.Location = new System.Drawing.Point(154, 138);
+            this.doneBut.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
+            this.doneBut.Name = "doneBut";
+            this.doneBut.Size = new System.Drawing.Size(100, 34);
+            this.doneBut.TabIndex = 4;
+            this.doneBut.Text = "Done";
+            this.doneBut.UseVisualStyleBackColor = true;
+            this.doneBut.Click += new System.EventHandler(this.doneBut_Click);
             // 
             // cancelBut
             // 
@@ -273,7 +273,7 @@ namespace TelteTia
             this.ClientSize = new System.Drawing.Size(375, 183);
             this.Controls.Add(this.daysComb);
             this.Controls.Add(this.cancelBut);
-            this.Controls.Add(this.doneBot);
+            this.Controls.Add(this.doneBut);
             this.Controls.Add(this.passcodeText);
             this.Controls.Add(this.passcodeCheck);
             this.Controls.Add(this.dayLabel);

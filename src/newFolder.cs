@@ -10,7 +10,7 @@ namespace TelteTia
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Button cancelBut;
         private System.Windows.Forms.Button doneBut;
-        private System.Windows.Forms.TextBox textBox1;
+        private System.Windows.Forms.TextBox folderNameText;
         /// <summary>
         /// Stays "" unless Done is clicked, so a caller can read an empty value as cancelled.
         /// </summary>
@@ -22,7 +22,7 @@ namespace TelteTia
             this.Text = SCSStrings.winTitle_newFolderName;
             // The box starts filled with the default name, so pressing Done without typing gives
             // the same result as clearing it.
-            this.textBox1.Text = SCSStrings.text_default_folder_name;
+            this.folderNameText.Text = SCSStrings.text_default_folder_name;
         }
 
         /// <summary>
@@ -32,8 +32,8 @@ namespace TelteTia
         /// </summary>
         private void doneBut_Click(object sender, EventArgs e)
         {
-            if (this.textBox1.Text != "")
-                input = this.textBox1.Text;
+            if (this.folderNameText.Text != "")
+                input = this.folderNameText.Text;
             else
                 input = SCSStrings.text_default_folder_name;
         }
@@ -59,7 +59,7 @@ namespace TelteTia
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(newFolder));
             this.cancelBut = new System.Windows.Forms.Button();
             this.doneBut = new System.Windows.Forms.Button();
-            this.textBox1 = new System.Windows.Forms.TextBox();
+            this.folderNameText = new System.Windows.Forms.TextBox();
             this.SuspendLayout();
             // 
             // cancelBut
@@ -92,21 +92,21 @@ namespace TelteTia
             this.doneBut.UseVisualStyleBackColor = true;
             this.doneBut.Click += new System.EventHandler(this.doneBut_Click);
             // 
-            // textBox1
+            // folderNameText
             // 
-            this.textBox1.Font = new System.Drawing.Font("Microsoft JhengHei", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
-            this.textBox1.Location = new System.Drawing.Point(20, 20);
-            this.textBox1.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
-            this.textBox1.Name = "textBox1";
-            this.textBox1.Size = new System.Drawing.Size(334, 25);
-            this.textBox1.TabIndex = 2;
+            this.folderNameText.Font = new System.Drawing.Font("Microsoft JhengHei", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
+            this.folderNameText.Location = new System.Drawing.Point(20, 20);
+            this.folderNameText.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
+            this.folderNameText.Name = "folderNameText";
+            this.folderNameText.Size = new System.Drawing.Size(334, 25);
+            this.folderNameText.TabIndex = 2;
             // 
             // newFolder
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 17F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(374, 91);
-            this.Controls.Add(this.textBox1);
+            this.Controls.Add(this.folderNameText);
             this.Controls.Add(this.doneBut);
             this.Controls.Add(this.cancelBut);
             this.Font = new System.Drawing.Font("Microsoft JhengHei", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));

@@ -43,7 +43,7 @@ namespace TelteTia.Tests
 
         private static void Click(Form dialog, string path, MouseButtons button)
         {
-            SettingsTests.ClickNode(dialog, "filesTree", "treeView1_NodeMouseClick", Node(path), button);
+            SettingsTests.ClickNode(dialog, "filesTree", "filesTree_NodeMouseClick", Node(path), button);
         }
 
         private static TestServer ServerWithFiles()
@@ -74,7 +74,7 @@ namespace TelteTia.Tests
                     .Then(() => Node("docs/report.pdf") != null)
                     .On("LinkInsertion", d => { Click(d, "docs/report.pdf", MouseButtons.Left); Ui.Click(d, "fileLinkBut"); Node("Public").Expand(); })
                     .Then(() => Node("Public/pub.txt") != null)
-                    .On("LinkInsertion", d => { Click(d, "Public/pub.txt", MouseButtons.Left); Ui.Click(d, "publiBut"); Ui.Click(d, "closeBut"); }),
+                    .On("LinkInsertion", d => { Click(d, "Public/pub.txt", MouseButtons.Left); Ui.Click(d, "publicBut"); Ui.Click(d, "closeBut"); }),
                     mail =>
                     {
                         ScsServer.Server.Link link = server.Server.Stored.Links.Values.Single();

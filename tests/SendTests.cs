@@ -20,7 +20,7 @@ namespace TelteTia.Tests
                 {
                     foreach (string file in new[] { "docs/a.txt", "docs/b.txt" })
                     {
-                        SettingsTests.ClickNode(d, "filesTree", "treeView1_NodeMouseClick", LinkTests.Node(file), MouseButtons.Left);
+                        SettingsTests.ClickNode(d, "filesTree", "filesTree_NodeMouseClick", LinkTests.Node(file), MouseButtons.Left);
                         Ui.Click(d, "fileLinkBut");
                     }
                     Ui.Click(d, "closeBut");
@@ -74,7 +74,7 @@ namespace TelteTia.Tests
                         Ui.Get<ComboBox>(p, "daysComb").SelectedIndex = 3;
                         Ui.Get<CheckBox>(p, "passcodeCheck").Checked = true;
                         Ui.Get<TextBox>(p, "passcodeText").Text = "s3cret";
-                        Ui.Click(p, "doneBot");
+                        Ui.Click(p, "doneBut");
                     }),
                     mail =>
                     {
@@ -115,7 +115,7 @@ namespace TelteTia.Tests
             using (TestServer server = ServerWithDocs())
             {
                 Settings.Default.expireDays = 2;
-                WithLinkedMail(server, ui => ui.On("finalPrompt", p => Ui.Click(p, "doneBot")), mail => mail.To.Text = "carol@example.com");
+                WithLinkedMail(server, ui => ui.On("finalPrompt", p => Ui.Click(p, "doneBut")), mail => mail.To.Text = "carol@example.com");
                 Assert.Single(Sent(server));
                 Assert.All(server.Server.Stored.Links.Values, l => Assert.Equal(Expiry(2), l.expireTime));
             }
@@ -128,7 +128,7 @@ namespace TelteTia.Tests
             using (TestServer server = ServerWithDocs())
             {
                 WithLinkedMail(server, ui => ui
-                    .On("finalPrompt", p => { Ui.Get<CheckBox>(p, "passcodeCheck").Checked = true; Ui.Get<TextBox>(p, "passcodeText").Text = ""; Ui.Click(p, "doneBot"); })
+                    .On("finalPrompt", p => { Ui.Get<CheckBox>(p, "passcodeCheck").Checked = true; Ui.Get<TextBox>(p, "passcodeText").Text = ""; Ui.Click(p, "doneBut"); })
                     .Box(SCSStrings.setting_passcode_empty)
                     .On("finalPrompt", p => Ui.Click(p, "cancelBut")),
                     mail => mail.To.Text = "carol@example.com");

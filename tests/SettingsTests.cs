@@ -58,7 +58,7 @@ namespace TelteTia.Tests
                         ClickNode(d, "folderTree", "folderTree_NodeMouseClick", Child(Root(d, "folderTree"), "docs"), MouseButtons.Right);
                         Ui.Get<ToolStripMenuItem>(d, "menu_newFolder").PerformClick();
                     })
-                    .On("newFolder", n => { Ui.Get<TextBox>(n, "textBox1").Text = "reports"; Ui.Click(n, "doneBut"); })
+                    .On("newFolder", n => { Ui.Get<TextBox>(n, "folderNameText").Text = "reports"; Ui.Click(n, "doneBut"); })
                     .Box("new folder named: reports")
                     .Then(() => Child(Child(Root(Ui.Find("UploadFolder"), "folderTree"), "docs"), "reports") != null)
                     .On("UploadFolder", d =>

@@ -87,7 +87,7 @@ namespace TelteTia.Tests
                 string local = LocalFile("huge.bin", 24 * 1024 * 1024);
                 LinkTests.WithCompose("uploadBut", ui => ChooseFile(ui, local)
                     .Then(() => Uploading(server))
-                    .On("FileUploader", u => Ui.Click(u, "button1"))
+                    .On("FileUploader", u => Ui.Click(u, "cancelBut"))
                     .Box("Upload is cancelled."));
                 Assert.Empty(Directory.GetFileSystemEntries(server.Server.Root("alice")));
                 server.Server.Stored.Uploads.Clear();
