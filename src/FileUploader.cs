@@ -74,7 +74,7 @@ namespace TelteTia
 
         private void cancelBut_Click(object sender, EventArgs e) {
             if (backgroundWorker1.IsBusy) {
-                SCSglobals.SCSLogger("canceling upload", 3);
+                SCSglobals.SCSLogger("canceling upload", (int)SCSglobals.LogLevel.INFO);
                 backgroundWorker1.CancelAsync();
             }
         }
@@ -83,7 +83,7 @@ namespace TelteTia
         {
             if (NetworkInterface.GetIsNetworkAvailable())
             {
-                SCSglobals.SCSLogger("begin uploading", 3);
+                SCSglobals.SCSLogger("begin uploading", (int)SCSglobals.LogLevel.INFO);
                 this.progressBar1.Maximum = 100;
                 this.progressBar1.Minimum = 0;
                 this.progressBar1.Value = 0;
@@ -115,7 +115,7 @@ namespace TelteTia
             //end chunk upload
             if (NetworkInterface.GetIsNetworkAvailable())
             {
-                SCSglobals.SCSLogger("(API)end chunk upload", 3);
+                SCSglobals.SCSLogger("(API)end chunk upload", (int)SCSglobals.LogLevel.INFO);
                 string endChunkURL = "http://" + Properties.Settings.Default.baseURL + "/file/pool/?";
                 string endChunkMethod = "POST";
                 string endChunkParams = "cmd=end&token=" + this.token + "&chunkList=" + this.chunkID;
@@ -132,10 +132,10 @@ namespace TelteTia
                         //System.Web.Script.Serialization.JavaScriptSerializer
                         JavaScriptSerializer objSerial = new JavaScriptSerializer();
                         var result = (Dictionary<string, object>)(objSerial.DeserializeObject(endChunkResult));
-                        SCSglobals.SCSLogger("(API)end chunk upload return message - "+result["retMsg"], 4);
+                        SCSglobals.SCSLogger("(API)end chunk upload return message - "+result["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
                         if (result["retCode"].ToString() == "0")
                         {
-                            SCSglobals.SCSLogger("(API)end chunk upload success", 3);
+                            SCSglobals.SCSLogger("(API)end chunk upload success", (int)SCSglobals.LogLevel.INFO);
                             object estFile;
                             if (result.TryGetValue("file", out estFile))
                             {
@@ -237,7 +237,7 @@ namespace TelteTia
                     endChunkRequest.GetResponse().Close();
                 }
                 catch (WebException we) {
-                    SCSglobals.SCSLogger("(API)end chunk upload catched error - " + we.Message, 1);
+                    SCSglobals.SCSLogger("(API)end chunk upload catched error - " + we.Message, (int)SCSglobals.LogLevel.ERROR);
                     MessageBox.Show(we.Message + ", please try later");
                     if (we.Response != null) {
                         we.Response.Close();
@@ -254,7 +254,7 @@ namespace TelteTia
         /// </summary>
 
         private string beginChunkUpload() {
-            SCSglobals.SCSLogger("(API)begin chunk upload", 3);
+            SCSglobals.SCSLogger("(API)begin chunk upload", (int)SCSglobals.LogLevel.INFO);
             if (NetworkInterface.GetIsNetworkAvailable())
             {
                 string beginChunkURL = "http://" + Properties.Settings.Default.baseURL + "/file/pool/?";
@@ -296,7 +296,7 @@ namespace TelteTia
                 }
                 catch (WebException we)
                 {
-                    SCSglobals.SCSLogger("(API)end chunk upload catched error - " + we.Message, 1);
+                    SCSglobals.SCSLogger("(API)end chunk upload catched error - " + we.Message, (int)SCSglobals.LogLevel.ERROR);
                     return we.Message + ", please try later";
                 }
             }
@@ -308,7 +308,7 @@ namespace TelteTia
 
         private void genLinkByFileID(int id, string path,ulong fsize)
         {
-            SCSglobals.SCSLogger("(API)generate link", 3);
+            SCSglobals.SCSLogger("(API)generate link", (int)SCSglobals.LogLevel.INFO);
             if (NetworkInterface.GetIsNetworkAvailable()) {
                 string genLinkByFileIDURL = "http://" + Properties.Settings.Default.baseURL + "/link/?";
                 string genLinkByFileIDMethod = "POST";
@@ -327,9 +327,9 @@ namespace TelteTia
                         //System.Web.Script.Serialization.JavaScriptSerializer
                         JavaScriptSerializer objSerial = new JavaScriptSerializer();
                         var result = (Dictionary<string, object>)(objSerial.DeserializeObject(genLinkByFileIDResult));
-                        SCSglobals.SCSLogger("(API)generate file link for uploaded file return message - " + result["retMsg"], 4);
+                        SCSglobals.SCSLogger("(API)generate file link for uploaded file return message - " + result["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
                         if (result["retCode"].ToString() == "0") {
-                            SCSglobals.SCSLogger("(API)gen file link by file id success", 3);
+                            SCSglobals.SCSLogger("(API)gen file link by file id success", (int)SCSglobals.LogLevel.INFO);
                             object estLink;
                             if (result.TryGetValue("link", out estLink)) {
                                 var linkT = objSerial.ConvertToType<SCSglobals.linkTemplate>(estLink);
@@ -420,7 +420,7 @@ namespace TelteTia
                     genLinkByFileIDRequest.GetResponse().Close();
                 }
                 catch (WebException we) {
-                    SCSglobals.SCSLogger("(API)generate link catched error - " + we.Message, 1);
+                    SCSglobals.SCSLogger("(API)generate link catched error - " + we.Message, (int)SCSglobals.LogLevel.ERROR);
                     MessageBox.Show(we.Status.ToString());
                     this.Close();
                 }
@@ -431,7 +431,7 @@ namespace TelteTia
         }
 
         private void insertLink(string id, ulong fsize, string fname, int type) {
-            SCSglobals.SCSLogger("(API)insert link", 3);
+            SCSglobals.SCSLogger("(API)insert link", (int)SCSglobals.LogLevel.INFO);
             if (NetworkInterface.GetIsNetworkAvailable()) {
                 string insertLinkURL = "http://" + Properties.Settings.Default.baseURL + "/file/link/" + id;
                 string insertLinkMethod = "GET";
@@ -446,9 +446,9 @@ namespace TelteTia
                         //System.Web.Script.Serialization.JavaScriptSerializer
                         JavaScriptSerializer objSerial = new JavaScriptSerializer();
                         var result = (Dictionary<string, object>)(objSerial.DeserializeObject(insertLinkResult));
-                        SCSglobals.SCSLogger("(API)insert link return message - " + result["retMsg"], 4);
+                        SCSglobals.SCSLogger("(API)insert link return message - " + result["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
                         if (result["retCode"].ToString() == "0") {
-                            SCSglobals.SCSLogger("(API)insert link success", 3);
+                            SCSglobals.SCSLogger("(API)insert link success", (int)SCSglobals.LogLevel.INFO);
                             object estLink;
                             if (result.TryGetValue("link", out estLink)) {
                                 SCSglobals.linkInfo LinkObj = objSerial.ConvertToType<SCSglobals.linkInfo>(estLink);
@@ -551,7 +551,7 @@ namespace TelteTia
                     insertLinkRequest.GetResponse().Close();
                 }
                 catch (WebException we) {
-                    SCSglobals.SCSLogger("(API)insert link catched error - " + we.Message, 1);
+                    SCSglobals.SCSLogger("(API)insert link catched error - " + we.Message, (int)SCSglobals.LogLevel.ERROR);
                     MessageBox.Show(we.Status.ToString() + ", please try later");
                     if (we.Response != null) {
                         we.Response.Close();
@@ -564,7 +564,7 @@ namespace TelteTia
         }
 
         private void getLinkID(string id, string fname, ulong fsize) {
-            SCSglobals.SCSLogger("(API)get link ID", 3);
+            SCSglobals.SCSLogger("(API)get link ID", (int)SCSglobals.LogLevel.INFO);
             if (NetworkInterface.GetIsNetworkAvailable()) {
                 string getLinkIDURL = "http://" + Properties.Settings.Default.baseURL + "/file/link/" + id;
                 string getLinkIDMethod = "GET";
@@ -579,9 +579,9 @@ namespace TelteTia
                         //System.Web.Script.Serialization.JavaScriptSerializer
                         JavaScriptSerializer objSerial = new JavaScriptSerializer();
                         var result = (Dictionary<string, object>)(objSerial.DeserializeObject(getLinkIDResult));
-                        SCSglobals.SCSLogger("(API)get file link id return message - " + result["retMsg"], 4);
+                        SCSglobals.SCSLogger("(API)get file link id return message - " + result["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
                         if (result["retCode"].ToString() == "0") {
-                            SCSglobals.SCSLogger("(API)get file link id success", 3);
+                            SCSglobals.SCSLogger("(API)get file link id success", (int)SCSglobals.LogLevel.INFO);
                             object estLink;
                             if (result.TryGetValue("link", out estLink)) {
                                 SCSglobals.linkInfo linkObj = objSerial.ConvertToType<SCSglobals.linkInfo>(estLink);
@@ -676,7 +676,7 @@ namespace TelteTia
                     getLinkIDRequest.GetResponse().Close();
                 }
                 catch (WebException we) {
-                    SCSglobals.SCSLogger("(API)get link ID catched error - " + we.Message, 1);
+                    SCSglobals.SCSLogger("(API)get link ID catched error - " + we.Message, (int)SCSglobals.LogLevel.ERROR);
                     MessageBox.Show(we.Status.ToString());
                     if (we.Response != null) {
                         we.Response.Close();
@@ -692,7 +692,7 @@ namespace TelteTia
         #endregion
 
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e) {
-            SCSglobals.SCSLogger("(API)begin chunk upload", 3);
+            SCSglobals.SCSLogger("(API)begin chunk upload", (int)SCSglobals.LogLevel.INFO);
 
             if (NetworkInterface.GetIsNetworkAvailable())
             {
@@ -707,11 +707,11 @@ namespace TelteTia
                     e.Result = beginChunkResult;
                     return;
                 }
-                SCSglobals.SCSLogger("(API)begin chunk upload success return message - "+result["retMsg"], 4);
+                SCSglobals.SCSLogger("(API)begin chunk upload success return message - "+result["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
             
                 if (result["retCode"].ToString() == "0")
                 {
-                    SCSglobals.SCSLogger("(API)begin chunk upload success", 3);
+                    SCSglobals.SCSLogger("(API)begin chunk upload success", (int)SCSglobals.LogLevel.INFO);
 
                     string token = result["token"].ToString();
                     this.token = token;
@@ -734,7 +734,7 @@ namespace TelteTia
                     string stateResult;
 
                     for (int i = 0; i <= nloop; i++) {
-                        SCSglobals.SCSLogger("(API)chunk upload for chunk - " + chunkID, 3);
+                        SCSglobals.SCSLogger("(API)chunk upload for chunk - " + chunkID, (int)SCSglobals.LogLevel.INFO);
 
                         int bufferSize;
                         if (i == nloop) {
@@ -756,10 +756,10 @@ namespace TelteTia
                             break;
                         }
                         result = (Dictionary<string, object>)(objSerial.DeserializeObject(stateResult));
-                        SCSglobals.SCSLogger("(API)chunk upload for chunk - " + chunkID + " return message - " + result["retMsg"], 4);
+                        SCSglobals.SCSLogger("(API)chunk upload for chunk - " + chunkID + " return message - " + result["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
                         if (result["retCode"].ToString() == "0")
                         {
-                            SCSglobals.SCSLogger("(API)chunk upload for chunk - " + chunkID + " success", 3);
+                            SCSglobals.SCSLogger("(API)chunk upload for chunk - " + chunkID + " success", (int)SCSglobals.LogLevel.INFO);
 
                             nTotalRead = i * this.chunkSize + bufferSize;
                             (sender as BackgroundWorker).ReportProgress((int)Math.Ceiling((float)nTotalRead / (float)rFileStream.Length * 100));
@@ -1056,7 +1056,7 @@ namespace TelteTia
                 } 
                 //no DID matches username
                 if (DID.Equals("")) {
-                    SCSglobals.SCSLogger("(uploading chunks)device id for " + Properties.Settings.Default.username + " does not exist.", 2);
+                    SCSglobals.SCSLogger("(uploading chunks)device id for " + Properties.Settings.Default.username + " does not exist.", (int)SCSglobals.LogLevel.WARN);
                 }
                 fileReq.Headers.Add("X-SCS-DID", DID);
             }

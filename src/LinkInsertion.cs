@@ -75,7 +75,7 @@ namespace TelteTia
         //call API
         private String loading(String path)
         {
-            SCSglobals.SCSLogger("(API)get file meta", 3);
+            SCSglobals.SCSLogger("(API)get file meta", (int)SCSglobals.LogLevel.INFO);
 
             if (NetworkInterface.GetIsNetworkAvailable())
             {
@@ -102,7 +102,7 @@ namespace TelteTia
                 }
                 catch (WebException e)
                 {
-                    SCSglobals.SCSLogger("(API)get file meta catched error - " + e.Message, 1);
+                    SCSglobals.SCSLogger("(API)get file meta catched error - " + e.Message, (int)SCSglobals.LogLevel.ERROR);
                     return "err: " + e.Message;
                 }
 
@@ -208,10 +208,10 @@ namespace TelteTia
                 JavaScriptSerializer js = new JavaScriptSerializer();
                 var jsonObj = (Dictionary<string, object>)js.DeserializeObject(ret);
 
-                SCSglobals.SCSLogger("(API)get file meta return message - " + jsonObj["retMsg"], 4);
+                SCSglobals.SCSLogger("(API)get file meta return message - " + jsonObj["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
                 if (jsonObj["retCode"].ToString() == "0")
                 {
-                    SCSglobals.SCSLogger("(API)get file meta success", 3);
+                    SCSglobals.SCSLogger("(API)get file meta success", (int)SCSglobals.LogLevel.INFO);
                     object o;
                     if (jsonObj.TryGetValue("fileList", out o))
                     {
@@ -493,7 +493,7 @@ namespace TelteTia
 
         private void LinkInsertion_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 27)
+            if (e.KeyCode == Keys.Escape)
             {
                 this.Close();
             }
@@ -509,12 +509,12 @@ namespace TelteTia
 
                 if (o.flag % 2 == 0) //even, owner file
                 {
-                    SCSglobals.SCSLogger("gen file link to insert", 3);
+                    SCSglobals.SCSLogger("gen file link to insert", (int)SCSglobals.LogLevel.INFO);
                     genLinkByFileID(o.id, o.path + o.name, o.size, o.type);
                 }
                 else
                 {
-                    SCSglobals.SCSLogger("get file link to insert", 3);
+                    SCSglobals.SCSLogger("get file link to insert", (int)SCSglobals.LogLevel.INFO);
                     insertLink(o.id.ToString(), o.size, o.name, o.type);
                 }
             }
@@ -594,7 +594,7 @@ namespace TelteTia
 
         private void genLinkByFileID(int id, String path, UInt64 fsize, Int32 type)
         {
-            SCSglobals.SCSLogger("(API)gen link by file id", 3);
+            SCSglobals.SCSLogger("(API)gen link by file id", (int)SCSglobals.LogLevel.INFO);
 
             if (NetworkInterface.GetIsNetworkAvailable())
             {
@@ -619,10 +619,10 @@ namespace TelteTia
                         JavaScriptSerializer js = new JavaScriptSerializer();
                         var jsonObj = (Dictionary<string, object>)js.DeserializeObject(strResult);
 
-                        SCSglobals.SCSLogger("(API)gen file link by file id return message - " + jsonObj["retMsg"], 4);
+                        SCSglobals.SCSLogger("(API)gen file link by file id return message - " + jsonObj["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
                         if (jsonObj["retCode"].ToString() == "0")
                         {
-                            SCSglobals.SCSLogger("(API)gen file link by file id success", 3);
+                            SCSglobals.SCSLogger("(API)gen file link by file id success", (int)SCSglobals.LogLevel.INFO);
                             object o;
                             if (jsonObj.TryGetValue("link", out o))
                             {
@@ -737,7 +737,7 @@ namespace TelteTia
                 }
                 catch (WebException e)
                 {
-                    SCSglobals.SCSLogger("(API)get file meta catched error - " + e.Message, 1);
+                    SCSglobals.SCSLogger("(API)get file meta catched error - " + e.Message, (int)SCSglobals.LogLevel.ERROR);
                     MessageBox.Show(e.Message + ", please try later");
                 }
                 
@@ -751,7 +751,7 @@ namespace TelteTia
 
         private void insertLink(String id, UInt64 fsize, String fname, Int32 type)
         {
-            SCSglobals.SCSLogger("(API)insert link", 3);
+            SCSglobals.SCSLogger("(API)insert link", (int)SCSglobals.LogLevel.INFO);
             if (NetworkInterface.GetIsNetworkAvailable())
             {
 
@@ -775,10 +775,10 @@ namespace TelteTia
                         JavaScriptSerializer js = new JavaScriptSerializer();
                         var jsonObj = (Dictionary<string, object>)js.DeserializeObject(strResult);
 
-                        SCSglobals.SCSLogger("(API)insert link return message - " + jsonObj["retMsg"], 4);
+                        SCSglobals.SCSLogger("(API)insert link return message - " + jsonObj["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
                         if (jsonObj["retCode"].ToString() == "0")
                         {
-                            SCSglobals.SCSLogger("(API)insert link success", 3);
+                            SCSglobals.SCSLogger("(API)insert link success", (int)SCSglobals.LogLevel.INFO);
                             object o;
                             if (jsonObj.TryGetValue("link", out o))
                             {
@@ -905,7 +905,7 @@ namespace TelteTia
                 }
                 catch (WebException e)
                 {
-                    SCSglobals.SCSLogger("(API)insert link catched error - " + e.Message, 1);
+                    SCSglobals.SCSLogger("(API)insert link catched error - " + e.Message, (int)SCSglobals.LogLevel.ERROR);
                     MessageBox.Show(e.Status.ToString() + ", please try later");
                 }
                 
@@ -931,12 +931,12 @@ namespace TelteTia
 
                 if (o.flag % 2 == 0) //even, owner file
                 {
-                    SCSglobals.SCSLogger("gen file link to insert", 3);
+                    SCSglobals.SCSLogger("gen file link to insert", (int)SCSglobals.LogLevel.INFO);
                     genLinkByFileID(o.id, o.path + o.name, o.size, o.type);
                 }
                 else
                 {
-                    SCSglobals.SCSLogger("get file link to insert", 3);
+                    SCSglobals.SCSLogger("get file link to insert", (int)SCSglobals.LogLevel.INFO);
                     insertLink(o.id.ToString(), o.size, o.name, o.type);
                 }
             }
@@ -945,7 +945,7 @@ namespace TelteTia
 
         private void getPublicURL(String ID, String fileName, UInt64 fsize)
         {
-            SCSglobals.SCSLogger("(API)get public link", 3);
+            SCSglobals.SCSLogger("(API)get public link", (int)SCSglobals.LogLevel.INFO);
             if (NetworkInterface.GetIsNetworkAvailable())
             {
                 String url = ("http://" + Properties.Settings.Default.baseURL + "/file/url/" + ID);
@@ -968,10 +968,10 @@ namespace TelteTia
                         JavaScriptSerializer js = new JavaScriptSerializer();
                         var jsonObj = (Dictionary<string, object>)js.DeserializeObject(strResult);
 
-                        SCSglobals.SCSLogger("(API)get public link return message - " + jsonObj["retMsg"], 4);
+                        SCSglobals.SCSLogger("(API)get public link return message - " + jsonObj["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
                         if (jsonObj["retCode"].ToString() == "0")
                         {
-                            SCSglobals.SCSLogger("(API)get public link success", 3);
+                            SCSglobals.SCSLogger("(API)get public link success", (int)SCSglobals.LogLevel.INFO);
                             this.mMail.HTMLBody = String.Format(SCSglobals.linkTmp, WebUtility.HtmlEncode(jsonObj["url"].ToString()), WebUtility.HtmlEncode(attFileSrc), WebUtility.HtmlEncode(fileName), SCSglobals.convertFileSize(fsize)) + SCSglobals.SCSLinkFooter + this.mMail.HTMLBody;
                         }
                         else if (jsonObj["retCode"].ToString() == "22") // need mk
@@ -1084,7 +1084,7 @@ namespace TelteTia
                 }
                 catch (WebException e)
                 {
-                    SCSglobals.SCSLogger("(API)get public link catched error - " + e.Message, 1);
+                    SCSglobals.SCSLogger("(API)get public link catched error - " + e.Message, (int)SCSglobals.LogLevel.ERROR);
                     MessageBox.Show(e.Message + ", please try later");
                 }
                 
@@ -1098,7 +1098,7 @@ namespace TelteTia
 
         private void publicBut_Click(object sender, EventArgs e)
         {
-            SCSglobals.SCSLogger("get public link to insert", 3);
+            SCSglobals.SCSLogger("get public link to insert", (int)SCSglobals.LogLevel.INFO);
             if (filesTree.SelectedNode.Tag != null)
             {
                 SCSglobals.fileTemplate o = (SCSglobals.fileTemplate)filesTree.SelectedNode.Tag;

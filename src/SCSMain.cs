@@ -793,7 +793,7 @@ namespace TelteTia
 
         private void loginButton_Click(object sender, EventArgs e)
         {
-            SCSglobals.SCSLogger("login start", 3);
+            SCSglobals.SCSLogger("login start", (int)SCSglobals.LogLevel.INFO);
             // The button caption decides whether this is a login or a logout, so the caption must
             // stay in step with isLogin.
             if (loginBut.Text == SCSStrings.button_login)
@@ -894,7 +894,7 @@ namespace TelteTia
 
         private void submitLogout()
         {
-            SCSglobals.SCSLogger("logout start", 3);
+            SCSglobals.SCSLogger("logout start", (int)SCSglobals.LogLevel.INFO);
             if (NetworkInterface.GetIsNetworkAvailable() == true)
             {
                 string getAPI = apiScheme() + Settings.Default.baseURL + "/auth/logout";
@@ -951,7 +951,7 @@ namespace TelteTia
 
         private void worker_getUsage(object sender, DoWorkEventArgs e)
         {
-            SCSglobals.SCSLogger("(API)get usage", 3);
+            SCSglobals.SCSLogger("(API)get usage", (int)SCSglobals.LogLevel.INFO);
             string getAPI = apiScheme() + Settings.Default.baseURL + "/stat/usage";
             string method = "GET";
             string thePostData = "";
@@ -970,11 +970,11 @@ namespace TelteTia
                     var jsonReturn = theResponseStream.ReadToEnd();
                     var js = new JavaScriptSerializer();
                     var data = (Dictionary<string, Object>)js.DeserializeObject(jsonReturn);
-                    SCSglobals.SCSLogger("(API)get usage return message - " + data["retMsg"], 4);
+                    SCSglobals.SCSLogger("(API)get usage return message - " + data["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
 
                     if (data["retCode"].ToString() == "0")
                     {
-                        SCSglobals.SCSLogger("(API)get usage success", 3);
+                        SCSglobals.SCSLogger("(API)get usage success", (int)SCSglobals.LogLevel.INFO);
                         // The level request is started from inside the usage worker and only after
                         // a successful usage call. It has no completion handler, so its results
                         // reach the UI only through Settings.
@@ -1007,7 +1007,7 @@ namespace TelteTia
             }
             catch (WebException err)
             {
-                SCSglobals.SCSLogger("(API)get usage catch error message - " + err.Message, 1);
+                SCSglobals.SCSLogger("(API)get usage catch error message - " + err.Message, (int)SCSglobals.LogLevel.ERROR);
                 e.Result = err.Message;
 
             }
@@ -1309,7 +1309,7 @@ namespace TelteTia
 
         private void folderSelectBut_Click(object sender, EventArgs e)
         {
-            SCSglobals.SCSLogger("choose folder for uploader", 3);
+            SCSglobals.SCSLogger("choose folder for uploader", (int)SCSglobals.LogLevel.INFO);
             if (NetworkInterface.GetIsNetworkAvailable())
             {
                 using (UploadFolder dirForm = new UploadFolder())
@@ -1351,9 +1351,8 @@ namespace TelteTia
 
         private void SCSMain_KeyDown(object sender, KeyEventArgs e)
         {
-            // 27 is the Escape key. KeyPreview lets the form see it even when a child control has
-            // focus.
-            if (e.KeyValue == 27)
+            // KeyPreview lets the form see Escape even when a child control has focus.
+            if (e.KeyCode == Keys.Escape)
             {
                 this.Close();
             }
@@ -1777,7 +1776,7 @@ namespace TelteTia
 
         private void worker_login(object sender, DoWorkEventArgs e)
         {
-            SCSglobals.SCSLogger("(API)post login", 3);
+            SCSglobals.SCSLogger("(API)post login", (int)SCSglobals.LogLevel.INFO);
             // The worker runs off the window's thread, so the fields are read, and its boxes
             // shown, on that thread through Invoke.
             string server = "", port = "", user = "", pwd = "";
@@ -1829,7 +1828,7 @@ namespace TelteTia
                 var jsonReturn = theResponseStream.ReadToEnd();
                 var js = new JavaScriptSerializer();
                 var data = (Dictionary<string, object>)js.DeserializeObject(jsonReturn);
-                SCSglobals.SCSLogger("(API)post login return message - " + data["retMsg"], 4);
+                SCSglobals.SCSLogger("(API)post login return message - " + data["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
 
                 if (data["retCode"].ToString() == "0")
                 {
@@ -1847,7 +1846,7 @@ namespace TelteTia
                         Settings.Default.username = user;
                         Settings.Default.userDisplayName = user;
                     }
-                    SCSglobals.SCSLogger("(API)post login success", 3);
+                    SCSglobals.SCSLogger("(API)post login success", (int)SCSglobals.LogLevel.INFO);
                     // The session id and isLogin are written only on retCode "0". Every other path
                     // leaves isLogin unchanged and cancels the worker, so the completed handler
                     // falls into logoutStates().
@@ -1960,8 +1959,8 @@ namespace TelteTia
 
         private void pwdText_KeyDown(object sender, KeyEventArgs e)
         {
-            // 13 is Enter; pressing it in the password box acts like clicking Login.
-            if (e.KeyValue == 13)
+            // Enter in the password box acts like clicking Login.
+            if (e.KeyCode == Keys.Enter)
             {
                 loginButton_Click(null, null);
             }
@@ -1969,7 +1968,7 @@ namespace TelteTia
 
         private void worker_getLevel(object sender, DoWorkEventArgs e)
         {
-            SCSglobals.SCSLogger("(API)get user level", 3);
+            SCSglobals.SCSLogger("(API)get user level", (int)SCSglobals.LogLevel.INFO);
             string getAPI = apiScheme() + Settings.Default.baseURL + "/info/level";
             string method = "GET";
             string thePostData = "";
@@ -1987,11 +1986,11 @@ namespace TelteTia
                 var jsonReturn = theResponseStream.ReadToEnd();
                 var js = new JavaScriptSerializer();
                 var data = (Dictionary<string, object>)js.DeserializeObject(jsonReturn);
-                SCSglobals.SCSLogger("(API)get user level return message - " + data["retMsg"], 4);
+                SCSglobals.SCSLogger("(API)get user level return message - " + data["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
 
                 if (data["retCode"].ToString() == "0")
                 {
-                    SCSglobals.SCSLogger("(API)get user level success", 3);
+                    SCSglobals.SCSLogger("(API)get user level success", (int)SCSglobals.LogLevel.INFO);
                     object level;
                     if (data.TryGetValue("level", out level))
                     {
@@ -2009,7 +2008,7 @@ namespace TelteTia
             }
             catch (WebException err)
             {
-                SCSglobals.SCSLogger("(API)get user level catched error - " + err.Message, 1);
+                SCSglobals.SCSLogger("(API)get user level catched error - " + err.Message, (int)SCSglobals.LogLevel.ERROR);
             }
         }
     }

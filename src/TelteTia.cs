@@ -188,7 +188,7 @@ namespace TelteTia {
         
         private void getLinkInfo(string linkID, string recips)
         {
-            SCSglobals.SCSLogger("(API)get link infor", 3);
+            SCSglobals.SCSLogger("(API)get link infor", (int)SCSglobals.LogLevel.INFO);
             string url = "http://" + Properties.Settings.Default.baseURL + "/link/" + linkID;
             string methodType = "GET";
             
@@ -205,11 +205,11 @@ namespace TelteTia {
                     JavaScriptSerializer deserializerJavaScriptSerializer = new JavaScriptSerializer();
                     Dictionary<string, object> deserializerDic = (Dictionary<string, object>)(deserializerJavaScriptSerializer.DeserializeObject(responseString));
 
-                    SCSglobals.SCSLogger("(API)get link info return message - " + deserializerDic["retMsg"], 4);
+                    SCSglobals.SCSLogger("(API)get link info return message - " + deserializerDic["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
 
                     if (deserializerDic["retCode"].ToString() == "0")
                     {
-                        SCSglobals.SCSLogger("(API)get link info success", 3);
+                        SCSglobals.SCSLogger("(API)get link info success", (int)SCSglobals.LogLevel.INFO);
                         object returnObj;
                         bool found = deserializerDic.TryGetValue("link", out returnObj);
                         if (found)
@@ -243,7 +243,7 @@ namespace TelteTia {
             }
             catch (WebException webEx)
             {
-                SCSglobals.SCSLogger("(API)get link infor catched error - " + webEx.Message, 1);
+                SCSglobals.SCSLogger("(API)get link infor catched error - " + webEx.Message, (int)SCSglobals.LogLevel.ERROR);
                 MessageBox.Show(webEx.Status.ToString());
                 if (webEx.Response != null) {
                     webEx.Response.Close();
@@ -278,7 +278,7 @@ namespace TelteTia {
         }
         
         private void updateLink(string linkID, string readers){
-            SCSglobals.SCSLogger("(API)update file links", 3);
+            SCSglobals.SCSLogger("(API)update file links", (int)SCSglobals.LogLevel.INFO);
             string url = "http://" + Properties.Settings.Default.baseURL + "/link/" + linkID + "?";
             string methodType = "PUT";
             string postDataString = "";
@@ -312,10 +312,10 @@ namespace TelteTia {
                     String responseString = responseReader.ReadToEnd();
                     JavaScriptSerializer deserializerJavaScriptSerializer = new JavaScriptSerializer();
                     Dictionary<string, object> deserializerDic = (Dictionary<string, object>)(deserializerJavaScriptSerializer.DeserializeObject(responseString));
-                    SCSglobals.SCSLogger("(API)update file links return message - " + deserializerDic["retMsg"], 4);
+                    SCSglobals.SCSLogger("(API)update file links return message - " + deserializerDic["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
                     if (deserializerDic["retCode"].ToString() != "0")
                     {
-                        SCSglobals.SCSLogger("(API)update file links success", 3);
+                        SCSglobals.SCSLogger("(API)update file links success", (int)SCSglobals.LogLevel.INFO);
                         MessageBox.Show("update link fail: " + deserializerDic["retMsg"]);
                     }
                 }
@@ -324,7 +324,7 @@ namespace TelteTia {
             }
             catch (WebException webEx)
             {
-                SCSglobals.SCSLogger("(API)update file links catched error - " + webEx.Message, 1);
+                SCSglobals.SCSLogger("(API)update file links catched error - " + webEx.Message, (int)SCSglobals.LogLevel.ERROR);
                 MessageBox.Show("update link fail: " + webEx.Status.ToString());
                 if (webEx.Response != null) {
                     webEx.Response.Close();

@@ -151,7 +151,7 @@ namespace TelteTia
         /// </summary>
         private string loading(string path)
         {
-            SCSglobals.SCSLogger("(API)get file meta", 3);
+            SCSglobals.SCSLogger("(API)get file meta", (int)SCSglobals.LogLevel.INFO);
 
             if (NetworkInterface.GetIsNetworkAvailable())
             {
@@ -177,7 +177,7 @@ namespace TelteTia
                 }
                 catch (WebException e)
                 {
-                    SCSglobals.SCSLogger("(API)get file meta catched error - " + e.Message, 1);
+                    SCSglobals.SCSLogger("(API)get file meta catched error - " + e.Message, (int)SCSglobals.LogLevel.ERROR);
                     return "err: " + e.Message;
                 }
 
@@ -337,11 +337,11 @@ namespace TelteTia
 
                 JavaScriptSerializer js = new JavaScriptSerializer();
                 Dictionary<string, object> temp = (Dictionary<string, object>)js.DeserializeObject(dataString);
-                SCSglobals.SCSLogger("(API)get file meta return message - " + temp["retMsg"], 4);
+                SCSglobals.SCSLogger("(API)get file meta return message - " + temp["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
 
                 if (temp["retCode"].ToString() == "0")
                 {
-                    SCSglobals.SCSLogger("(API)get file meta success", 3);
+                    SCSglobals.SCSLogger("(API)get file meta success", (int)SCSglobals.LogLevel.INFO);
 
                     object subList;
                     if (temp.TryGetValue("fileList", out subList))
@@ -561,7 +561,7 @@ namespace TelteTia
         /// </summary>
         private void addFolder(string name, string dirID)
         {
-            SCSglobals.SCSLogger("(API)add folder", 3);
+            SCSglobals.SCSLogger("(API)add folder", (int)SCSglobals.LogLevel.INFO);
 
             // Form-encoded body. Only the name is escaped, because dirID is numeric text.
             string param = ("type=dir&name=" + Uri.EscapeDataString(name) + "&dir=" + dirID);
@@ -582,11 +582,11 @@ namespace TelteTia
 
                     JavaScriptSerializer js = new JavaScriptSerializer();
                     Dictionary<string, object> temp = (Dictionary<string, object>)js.DeserializeObject(api_return);
-                    SCSglobals.SCSLogger("(API)add folder return message - " + temp["retMsg"], 4);
+                    SCSglobals.SCSLogger("(API)add folder return message - " + temp["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
 
                     if (temp["retCode"].ToString() == "0") // success
                     {
-                        SCSglobals.SCSLogger("(API)add folder success", 3);
+                        SCSglobals.SCSLogger("(API)add folder success", (int)SCSglobals.LogLevel.INFO);
 
                         object subList;
                         if (temp.TryGetValue("file", out subList))
@@ -711,7 +711,7 @@ namespace TelteTia
             }
             catch (WebException e)
             {
-                SCSglobals.SCSLogger("(API)add folder catched error - " + e.Message, 1);
+                SCSglobals.SCSLogger("(API)add folder catched error - " + e.Message, (int)SCSglobals.LogLevel.ERROR);
                 MessageBox.Show(e.Message + ", please try later");
             }
         }
