@@ -282,8 +282,7 @@ namespace TelteTia
                     return "cannot create request";
                 }
 
-                HttpRequestCachePolicy policy = new HttpRequestCachePolicy(HttpRequestCacheLevel.NoCacheNoStore);
-                req.CachePolicy = policy;
+                req.CachePolicy = new HttpRequestCachePolicy(HttpRequestCacheLevel.NoCacheNoStore);
 
                 try {
                     using (WebResponse beginChunkResponse = req.GetResponse()) {
@@ -291,7 +290,7 @@ namespace TelteTia
                         string beginChunkResult = sr.ReadToEnd();
                         req.GetResponse().Close();
                         req = null;
-                        return beginChunkResult.ToString();
+                        return beginChunkResult;
                     }
                 }
                 catch (WebException we)
@@ -713,11 +712,9 @@ namespace TelteTia
                 {
                     SCSglobals.SCSLogger("(API)begin chunk upload success", (int)SCSglobals.LogLevel.INFO);
 
-                    string token = result["token"].ToString();
-                    this.token = token;
+                    this.token = result["token"].ToString();
 
-                    string prefix = result["chunkPrefix"].ToString();
-                    this.prefix = prefix;
+                    this.prefix = result["chunkPrefix"].ToString();
 
                     //Open a Stream and decode a string from it
                     FileStream rFileStream = new FileStream(this.fullFilePath, FileMode.Open, FileAccess.Read);
@@ -762,7 +759,7 @@ namespace TelteTia
                             SCSglobals.SCSLogger("(API)chunk upload for chunk - " + chunkID + " success", (int)SCSglobals.LogLevel.INFO);
 
                             nTotalRead = i * this.chunkSize + bufferSize;
-                            (sender as BackgroundWorker).ReportProgress((int)Math.Ceiling((float)nTotalRead / (float)rFileStream.Length * 100));
+                            (sender as BackgroundWorker).ReportProgress((int)Math.Ceiling((float)nTotalRead / rFileStream.Length * 100));
 
                             if (i == nloop) {
                                 e.Result = "success";
@@ -1009,11 +1006,8 @@ namespace TelteTia
             dataSb.Append("Content-Type: application/octet-stream\r\n\r\n");
 
 
-            string strCommand = dataSb.ToString();
-
-
             //the actual bytes to be written to the stream
-            byte[] dataBytes = Encoding.UTF8.GetBytes(strCommand);
+            byte[] dataBytes = Encoding.UTF8.GetBytes(dataSb.ToString());
 
 
             //create new request object
@@ -1027,15 +1021,13 @@ namespace TelteTia
                     //create proxy
                     WebProxy proxy = new WebProxy();
                     string proxyAddress = "http://" + Properties.Settings.Default.proxyServer + ":" + Properties.Settings.Default.proxyPort;
-                    Uri _uri = new Uri(proxyAddress);
-                    proxy.Address = _uri;
+                    proxy.Address = new Uri(proxyAddress);
                     proxy.Credentials = new NetworkCredential(Properties.Settings.Default.proxyUser, Properties.Settings.Default.proxyPwd);
                     fileReq.Proxy = proxy;
                 } else {
                     WebProxy proxy = new WebProxy();
                     string proxyAddress = "http://" + Properties.Settings.Default.proxyServer + ":" + Properties.Settings.Default.proxyPort;
-                    Uri _uri = new Uri(proxyAddress);
-                    proxy.Address = _uri;
+                    proxy.Address = new Uri(proxyAddress);
                     proxy.Credentials = new NetworkCredential(Properties.Settings.Default.proxyUser, Properties.Settings.Default.proxyPwd);
                     fileReq.Proxy = proxy;
                 }
@@ -1062,8 +1054,7 @@ namespace TelteTia
             }
             fileReq.ContentType = "multipart/form-data; boundary=" + strBoundary;
             //calculate the total size of the POST
-            long length = buffer.Length + dataBytes.Length + strBoundaryF.Length;
-            fileReq.ContentLength = length;
+            fileReq.ContentLength = buffer.Length + dataBytes.Length + strBoundaryF.Length;
 
             try {
                 //assign the POST body of the request

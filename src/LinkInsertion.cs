@@ -150,9 +150,7 @@ namespace TelteTia
                     BackgroundWorker worker = new BackgroundWorker();
                     worker.DoWork += new DoWorkEventHandler(worker_getContent);
                     worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(worker_getContentCompleted);
-                    Object path = o.path + e.Node.Text + "/";
-
-                    Object[] arg = new Object[] { path };
+                    Object[] arg = new Object[] { o.path + e.Node.Text + "/" };
 
                     worker.RunWorkerAsync(arg);
                 }
@@ -165,8 +163,7 @@ namespace TelteTia
                 worker.DoWork += new DoWorkEventHandler(worker_getContent);
                 worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(worker_getContentCompleted);
 
-                Object path = "";
-                Object[] arg = new Object[] { path };
+                Object[] arg = new Object[] { "" };
                 worker.RunWorkerAsync(arg);
   
             }
@@ -427,8 +424,7 @@ namespace TelteTia
                 IntPtr[] large = new IntPtr[1];
                 IntPtr[] small = new IntPtr[1];
                 ExtractIconEx(bits[0], int.Parse(bits[1]), large, small, 1);
-                IntPtr iconPtr = small[0];
-                ic = Icon.FromHandle(iconPtr);
+                ic = Icon.FromHandle(small[0]);
 
             }
             catch
@@ -445,8 +441,7 @@ namespace TelteTia
                 IntPtr[] large = new IntPtr[1];
                 IntPtr[] small = new IntPtr[1];
                 ExtractIconEx(bits[0], int.Parse(bits[1]), large, small, 1);
-                IntPtr iconPtr = small[0];
-                ic = Icon.FromHandle(iconPtr);
+                ic = Icon.FromHandle(small[0]);
 
             }
             catch
@@ -463,8 +458,7 @@ namespace TelteTia
                 IntPtr[] large = new IntPtr[1];
                 IntPtr[] small = new IntPtr[1];
                 ExtractIconEx(bits[0], int.Parse(bits[1]), large, small, 1);
-                IntPtr iconPtr = small[0];
-                ic = Icon.FromHandle(iconPtr);
+                ic = Icon.FromHandle(small[0]);
 
             }
             catch
@@ -480,8 +474,7 @@ namespace TelteTia
                 IntPtr[] large = new IntPtr[1];
                 IntPtr[] small = new IntPtr[1];
                 ExtractIconEx(bits[0], int.Parse(bits[1]), large, small, 1);
-                IntPtr iconPtr = small[0];
-                ic = Icon.FromHandle(iconPtr);
+                ic = Icon.FromHandle(small[0]);
 
             }
             catch

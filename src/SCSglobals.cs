@@ -437,8 +437,7 @@ namespace TelteTia
 				doc.LoadXml(s);
 				var reader = new XmlNodeReader(doc.DocumentElement);
 				var ser = new XmlSerializer(typeof(T));
-				Object v = ser.Deserialize(reader);
-				return (T)v;
+				return (T)ser.Deserialize(reader);
 			}
 			catch
 			{
@@ -479,7 +478,7 @@ namespace TelteTia
 				string logCDir = Path.Combine(logDir, "SCSLog");
 				// Under a culture whose short date uses other separators, such as '.', those
 				// characters stay in the file name unchanged.
-				string today = DateTime.Now.ToShortDateString().Replace("/", "-") + ".log"; ;
+				string today = DateTime.Now.ToShortDateString().Replace("/", "-") + ".log";
 				string logFile = Path.Combine(logCDir, today);
 				string msg = "[" + DateTime.Now.ToLocalTime() + "]\t" + df_level + "\t" + s;
 

@@ -100,8 +100,8 @@ namespace TelteTia {
         private void ItemSendWatcher_Send(object item, ref bool Cancel) {
             if (Properties.Settings.Default.isLogin) {
                 if ((item is Microsoft.Office.Interop.Outlook.MailItem)) {
-                    Microsoft.Office.Interop.Outlook.MailItem targetMail = item as Outlook.MailItem;
-                    if ( targetMail.Body.Contains("&SCSUpdate=true") ){
+                    Outlook.MailItem currentMail = item as Outlook.MailItem;
+                    if ( currentMail.Body.Contains("&SCSUpdate=true") ){
                         using (finalPrompt finalPromptForm = new finalPrompt()) {
                             if(finalPromptForm.ShowDialog()!= DialogResult.OK){
                                 this.abortSend = true;
@@ -111,7 +111,6 @@ namespace TelteTia {
                         }
                         this.abortSend = false;
                         Cancel = false;
-                        Outlook.MailItem currentMail = item as Outlook.MailItem;
                         string recips = "";
                         foreach(Outlook.Recipient recip in currentMail.Recipients){
                             if(recip.DisplayType.ToString() == "olUser"){
@@ -282,14 +281,12 @@ namespace TelteTia {
             string url = "http://" + Properties.Settings.Default.baseURL + "/link/" + linkID + "?";
             string methodType = "PUT";
             string postDataString = "";
-            int effDate = Properties.Settings.Default.expireDays;
-            string effDateStr = effDate.ToString();
+            string effDateStr = Properties.Settings.Default.expireDays.ToString();
             if (effDateStr != "-1")
             {
-                DateTime existDate = new DateTime(int.Parse(System.DateTime.Now.Year.ToString()), int.Parse(System.DateTime.Now.Month.ToString()), int.Parse(System.DateTime.Now.Day.ToString()), 23, 59, 59);
-                existDate = existDate.AddDays(Properties.Settings.Default.expireDays);
-                double returnValue = Math.Floor((existDate.AddHours(-8) - new DateTime(1970, 1, 1, 0, 0, 0)).TotalSeconds);
-                effDateStr = returnValue.ToString();
+                DateTime expireDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 23, 59, 59);
+                expireDate = expireDate.AddDays(Properties.Settings.Default.expireDays);
+                effDateStr = Math.Floor((expireDate.AddHours(-8) - new DateTime(1970, 1, 1, 0, 0, 0)).TotalSeconds).ToString();
             }
             if (Properties.Settings.Default.usePasscode)
             {

@@ -86,8 +86,7 @@ namespace TelteTia
                 // Reads the small icon at the given index of shell32.dll into phiconSmall[0]. Only
                 // one icon is asked for.
                 ExtractIconEx(shell32Path_parts[0], Int32.Parse(shell32Path_parts[1]), phiconLarge, phiconSmall, 1);
-                IntPtr intPtr = phiconSmall[0];
-                flagicon = Icon.FromHandle(intPtr);
+                flagicon = Icon.FromHandle(phiconSmall[0]);
             }
             catch
             { }
@@ -103,8 +102,7 @@ namespace TelteTia
                 IntPtr[] phiconLarge = new IntPtr[1];
                 IntPtr[] phiconSmall = new IntPtr[1];
                 ExtractIconEx(shell32Path_parts[0], Int32.Parse(shell32Path_parts[1]), phiconLarge, phiconSmall, 1);
-                IntPtr intPtr = phiconSmall[0];
-                flagicon = Icon.FromHandle(intPtr);
+                flagicon = Icon.FromHandle(phiconSmall[0]);
             }
             catch
             { }
@@ -120,8 +118,7 @@ namespace TelteTia
                 IntPtr[] phiconLarge = new IntPtr[1];
                 IntPtr[] phiconSmall = new IntPtr[1];
                 ExtractIconEx(shell32Path_parts[0], Int32.Parse(shell32Path_parts[1]), phiconLarge, phiconSmall, 1);
-                IntPtr intPtr = phiconSmall[0];
-                flagicon = Icon.FromHandle(intPtr);
+                flagicon = Icon.FromHandle(phiconSmall[0]);
             }
             catch
             { }
@@ -136,8 +133,7 @@ namespace TelteTia
                 IntPtr[] phiconLarge = new IntPtr[1];
                 IntPtr[] phiconSmall = new IntPtr[1];
                 ExtractIconEx(shell32Path_parts[0], Int32.Parse(shell32Path_parts[1]), phiconLarge, phiconSmall, 1);
-                IntPtr intPtr = phiconSmall[0];
-                flagicon = Icon.FromHandle(intPtr);
+                flagicon = Icon.FromHandle(phiconSmall[0]);
             }
             catch
             { }
@@ -455,7 +451,7 @@ namespace TelteTia
                     List<string> did = new List<string>();
                     if (Properties.Settings.Default.DID != null)
                     {
-                        did = (List<string>)SCSglobals.Deserialize<List<string>>(Properties.Settings.Default.DID);
+                        did = SCSglobals.Deserialize<List<string>>(Properties.Settings.Default.DID);
                     }
                     foreach (string item in did)
                     {
@@ -591,7 +587,7 @@ namespace TelteTia
                         object subList;
                         if (temp.TryGetValue("file", out subList))
                         {
-                            SCSglobals.fileTemplate file = (SCSglobals.fileTemplate)js.ConvertToType<SCSglobals.fileTemplate>(subList);
+                            SCSglobals.fileTemplate file = js.ConvertToType<SCSglobals.fileTemplate>(subList);
                             // If the node is already expanded, AfterExpand will not fire again, so
                             // the reload is started here using the returned file's path. That path
                             // is resolved back to a node by findNodeByPath. If the node is
@@ -666,7 +662,7 @@ namespace TelteTia
                         List<string> did = new List<string>();
                         if (Properties.Settings.Default.DID != null)
                         {
-                            did = (List<string>)SCSglobals.Deserialize<List<string>>(Properties.Settings.Default.DID);
+                            did = SCSglobals.Deserialize<List<string>>(Properties.Settings.Default.DID);
                         }
                         // Same rule as in the listing: remove at most one entry for the current
                         // user, then stop.
