@@ -928,7 +928,7 @@ namespace TelteTia
                             MessageBox.Show(data["retMsg"].ToString());
                         }
                     }
-                    // This issues a second request to the same URL and closes its response.
+                    // A second GetResponse sends nothing: it returns the same response, closed again here.
                     mReq.GetResponse().Close();
                 }
                 catch (WebException e)
