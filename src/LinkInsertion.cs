@@ -189,15 +189,15 @@ namespace TelteTia
             {
                 Object[] result = e.Result as Object[];
                 String ret = result[0] as String;
-                TreeNode temp;
+                TreeNode node;
                 if(result[1] as String == "")   // root
                 {
-                    temp = filesTree.Nodes[0];
+                    node = filesTree.Nodes[0];
                 }
                 else
                 {
                     
-                    temp = findNodeByPath(result[1] as String);
+                    node = findNodeByPath(result[1] as String);
 
 
                 }
@@ -217,49 +217,49 @@ namespace TelteTia
                             List<SCSglobals.fileTemplate> files = js.ConvertToType<List<SCSglobals.fileTemplate>>(new System.Collections.ArrayList((System.Collections.ICollection)o));
                             if (files.Count == 0)
                             {
-                                temp.Nodes.Clear();
-                                temp.Nodes.Add(new TreeNode( SCSStrings.label_empty));
-                                temp.Nodes[0].ImageIndex = 3;
-                                temp.Nodes[0].SelectedImageIndex = 3;
+                                node.Nodes.Clear();
+                                node.Nodes.Add(new TreeNode( SCSStrings.label_empty));
+                                node.Nodes[0].ImageIndex = 3;
+                                node.Nodes[0].SelectedImageIndex = 3;
                                 UseWaitCursor = false;
                                 return;
                             }
-                            temp.Nodes.Clear();
+                            node.Nodes.Clear();
                             for (int i = 0; i < files.Count; i++)
                             {
                                 if (files[i].type == 2)  //folder
                                 {
                                     TreeNode[] s = { new TreeNode(SCSStrings.label_loading) };
-                                    temp.Nodes.Add(new TreeNode(files[i].name, s));
-                                    temp.Nodes[i].ImageIndex = 0;
-                                    temp.Nodes[i].SelectedImageIndex = 0;
+                                    node.Nodes.Add(new TreeNode(files[i].name, s));
+                                    node.Nodes[i].ImageIndex = 0;
+                                    node.Nodes[i].SelectedImageIndex = 0;
 
                                     files[i].isLoaded = false;
-                                    temp.Nodes[i].Tag = files[i];
+                                    node.Nodes[i].Tag = files[i];
 
                                 }
                                 else
                                 {
-                                    temp.Nodes.Add(files[i].name);
-                                    temp.Nodes[i].ImageIndex = 2;
-                                    temp.Nodes[i].SelectedImageIndex = 2;
+                                    node.Nodes.Add(files[i].name);
+                                    node.Nodes[i].ImageIndex = 2;
+                                    node.Nodes[i].SelectedImageIndex = 2;
                                     files[i].isLoaded = true;
-                                    temp.Nodes[i].Tag = files[i];
+                                    node.Nodes[i].Tag = files[i];
                                 }
 
                                 if (files[i].path.Contains(@"/Public/") && files[i].type == 1)   //file in public
                                 {
                                     if (Properties.Settings.Default.publicLinkPolicy == 0 && Properties.Settings.Default.fileLinkPolicy == 1)
                                     {
-                                        temp.Nodes[i].ContextMenuStrip = this.contextMenuStrip_fileLink;
+                                        node.Nodes[i].ContextMenuStrip = this.contextMenuStrip_fileLink;
                                     }
                                     else if (Properties.Settings.Default.fileLinkPolicy == 0 && Properties.Settings.Default.publicLinkPolicy == 1)
                                     {
-                                        temp.Nodes[i].ContextMenuStrip = this.contextMenuStrip_publicURL;
+                                        node.Nodes[i].ContextMenuStrip = this.contextMenuStrip_publicURL;
                                     }
                                     else if (Properties.Settings.Default.publicLinkPolicy == 1 && Properties.Settings.Default.fileLinkPolicy == 1)
                                     {
-                                        temp.Nodes[i].ContextMenuStrip = this.contextMenuStrip_all;
+                                        node.Nodes[i].ContextMenuStrip = this.contextMenuStrip_all;
                                     }
 
 
@@ -270,7 +270,7 @@ namespace TelteTia
 
                                     if (Properties.Settings.Default.fileLinkPolicy != 0)
                                     {
-                                        temp.Nodes[i].ContextMenuStrip = this.contextMenuStrip_fileLink;
+                                        node.Nodes[i].ContextMenuStrip = this.contextMenuStrip_fileLink;
                                     }
 
 
@@ -383,7 +383,7 @@ namespace TelteTia
                 {
                     MessageBox.Show(jsonObj["retMsg"].ToString());
 
-                    temp.Collapse();
+                    node.Collapse();
                 }
                 UseWaitCursor = false;
             }
@@ -397,19 +397,19 @@ namespace TelteTia
         private TreeNode findNodeByPath(String path)
         {
             String[] nodes = path.Split('/');
-            TreeNode temp = filesTree.Nodes[0];
+            TreeNode node = filesTree.Nodes[0];
             for(int i =1 ,len = nodes.Length; i< len; i++)
             {
-                for (int c = 0; c < temp.Nodes.Count; c++)
+                for (int c = 0; c < node.Nodes.Count; c++)
                 {
-                    if (temp.Nodes[c].Text == nodes[i])
+                    if (node.Nodes[c].Text == nodes[i])
                     {
-                        temp = temp.Nodes[c];
+                        node = node.Nodes[c];
                         break;
                     }
                 }
             }
-            return temp;
+            return node;
         }
         private void setImageList()
         {

@@ -250,9 +250,9 @@ namespace TelteTia {
             }
         }
         
-        private string groupExtraction(Outlook.AddressEntries UL) {
+        private string groupExtraction(Outlook.AddressEntries members) {
             string mygroup = "";
-            foreach (Outlook.AddressEntry user in UL) {
+            foreach (Outlook.AddressEntry user in members) {
                 if (user.DisplayType.ToString() == "olUser") {
                     if (user.GetExchangeUser() != null) {
                         mygroup += user.GetExchangeUser().PrimarySmtpAddress;

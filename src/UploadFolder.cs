@@ -332,15 +332,15 @@ namespace TelteTia
                 }
 
                 JavaScriptSerializer js = new JavaScriptSerializer();
-                Dictionary<string, object> temp = (Dictionary<string, object>)js.DeserializeObject(dataString);
-                SCSglobals.SCSLogger("(API)get file meta return message - " + temp["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
+                Dictionary<string, object> jsonObj = (Dictionary<string, object>)js.DeserializeObject(dataString);
+                SCSglobals.SCSLogger("(API)get file meta return message - " + jsonObj["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
 
-                if (temp["retCode"].ToString() == "0")
+                if (jsonObj["retCode"].ToString() == "0")
                 {
                     SCSglobals.SCSLogger("(API)get file meta success", (int)SCSglobals.LogLevel.INFO);
 
                     object subList;
-                    if (temp.TryGetValue("fileList", out subList))
+                    if (jsonObj.TryGetValue("fileList", out subList))
                     {
                         List<SCSglobals.fileTemplate> fileList = js.ConvertToType<List<SCSglobals.fileTemplate>>(new System.Collections.ArrayList((System.Collections.ICollection)subList));
                         // The empty marker has no Tag. A left click on a Tag-less, non-root node
@@ -390,7 +390,7 @@ namespace TelteTia
                         }
                     }
                 }
-                else if (temp["retCode"].ToString() == "22") //mk is waiting for admin to approve
+                else if (jsonObj["retCode"].ToString() == "22") //mk is waiting for admin to approve
                 {
                     // Yes also clears the session and marks the user logged out before closing. No
                     // just closes the dialog.
@@ -407,7 +407,7 @@ namespace TelteTia
                         this.Close();
                     }
                 }
-                else if (temp["retCode"].ToString() == "-53") //mk is not matched with server
+                else if (jsonObj["retCode"].ToString() == "-53") //mk is not matched with server
                 {
                     DialogResult reply = MessageBox.Show(SCSStrings.retcode_mk_invalid, SCSStrings.dialog_title_warning, MessageBoxButtons.YesNo);
                     if (reply == DialogResult.Yes)
@@ -422,7 +422,7 @@ namespace TelteTia
                         this.Close();
                     }
                 }
-                else if (temp["retCode"].ToString() == "-54") //server request login again
+                else if (jsonObj["retCode"].ToString() == "-54") //server request login again
                 {
                     MessageBox.Show(SCSStrings.retcode_mk_required);
                     Properties.Settings.Default.sid = "";
@@ -430,7 +430,7 @@ namespace TelteTia
                     Properties.Settings.Default.Save();
                     this.Close();
                 }
-                else if (temp["retCode"].ToString() == "-24") // session expired
+                else if (jsonObj["retCode"].ToString() == "-24") // session expired
                 {
                     MessageBox.Show(SCSStrings.retcode_session_expire);
                     Properties.Settings.Default.sid = "";
@@ -438,7 +438,7 @@ namespace TelteTia
                     Properties.Settings.Default.Save();
                     this.Close();
                 }
-                else if (temp["retCode"].ToString() == "20" || temp["retCode"].ToString() == "-40") // no device id or device id mismatch
+                else if (jsonObj["retCode"].ToString() == "20" || jsonObj["retCode"].ToString() == "-40") // no device id or device id mismatch
                 {
                     MessageBox.Show(SCSStrings.retcode_no_device);
 
@@ -470,7 +470,7 @@ namespace TelteTia
                     Properties.Settings.Default.Save();
                     this.Close();
                 }
-                else if (temp["retCode"].ToString() == "18" || temp["retCode"].ToString() == "19") // device reach limit or require admin's approval
+                else if (jsonObj["retCode"].ToString() == "18" || jsonObj["retCode"].ToString() == "19") // device reach limit or require admin's approval
                 {
                     DialogResult reply = MessageBox.Show(SCSStrings.retcode_device_not_allow, SCSStrings.dialog_title_warning, MessageBoxButtons.YesNo);
                     if (reply == DialogResult.Yes)
@@ -492,7 +492,7 @@ namespace TelteTia
                 {
                     // On any other code the server's message is shown, and the node is collapsed
                     // so that expanding it again retries the load.
-                    MessageBox.Show(temp["retMsg"].ToString());
+                    MessageBox.Show(jsonObj["retMsg"].ToString());
                     selectedNode.Collapse();
                 }
                 this.UseWaitCursor = false;
@@ -577,15 +577,15 @@ namespace TelteTia
                     string api_return = responseReader.ReadToEnd();
 
                     JavaScriptSerializer js = new JavaScriptSerializer();
-                    Dictionary<string, object> temp = (Dictionary<string, object>)js.DeserializeObject(api_return);
-                    SCSglobals.SCSLogger("(API)add folder return message - " + temp["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
+                    Dictionary<string, object> jsonObj = (Dictionary<string, object>)js.DeserializeObject(api_return);
+                    SCSglobals.SCSLogger("(API)add folder return message - " + jsonObj["retMsg"], (int)SCSglobals.LogLevel.DEBUG);
 
-                    if (temp["retCode"].ToString() == "0") // success
+                    if (jsonObj["retCode"].ToString() == "0") // success
                     {
                         SCSglobals.SCSLogger("(API)add folder success", (int)SCSglobals.LogLevel.INFO);
 
                         object subList;
-                        if (temp.TryGetValue("file", out subList))
+                        if (jsonObj.TryGetValue("file", out subList))
                         {
                             SCSglobals.fileTemplate file = js.ConvertToType<SCSglobals.fileTemplate>(subList);
                             // If the node is already expanded, AfterExpand will not fire again, so
@@ -606,7 +606,7 @@ namespace TelteTia
                             }
                         }
                     }
-                    else if (temp["retCode"].ToString() == "22") //mk is waiting for admin to approve
+                    else if (jsonObj["retCode"].ToString() == "22") //mk is waiting for admin to approve
                     {
                         DialogResult reply = MessageBox.Show(SCSStrings.retcode_mk_waiting, SCSStrings.dialog_title_warning, MessageBoxButtons.YesNo);
                         if (reply == DialogResult.Yes)
@@ -621,7 +621,7 @@ namespace TelteTia
                             this.Close();
                         }
                     }
-                    else if (temp["retCode"].ToString() == "-53") //mk is not matched with server
+                    else if (jsonObj["retCode"].ToString() == "-53") //mk is not matched with server
                     {
                         DialogResult reply = MessageBox.Show(SCSStrings.retcode_mk_invalid, SCSStrings.dialog_title_warning, MessageBoxButtons.YesNo);
                         if (reply == DialogResult.Yes)
@@ -636,7 +636,7 @@ namespace TelteTia
                             this.Close();
                         }
                     }
-                    else if (temp["retCode"].ToString() == "-54") //server request login again
+                    else if (jsonObj["retCode"].ToString() == "-54") //server request login again
                     {
                         MessageBox.Show(SCSStrings.retcode_mk_required);
                         Properties.Settings.Default.sid = "";
@@ -644,7 +644,7 @@ namespace TelteTia
                         Properties.Settings.Default.Save();
                         this.Close();
                     }
-                    else if (temp["retCode"].ToString() == "-24") // session expired
+                    else if (jsonObj["retCode"].ToString() == "-24") // session expired
                     {
                         MessageBox.Show(SCSStrings.retcode_session_expire);
                         Properties.Settings.Default.sid = "";
@@ -652,7 +652,7 @@ namespace TelteTia
                         Properties.Settings.Default.Save();
                         this.Close();
                     }
-                    else if (temp["retCode"].ToString() == "20" || temp["retCode"].ToString() == "-40") // no device id or device id mismatch
+                    else if (jsonObj["retCode"].ToString() == "20" || jsonObj["retCode"].ToString() == "-40") // no device id or device id mismatch
                     {
                         MessageBox.Show(SCSStrings.retcode_no_device);
 
@@ -681,7 +681,7 @@ namespace TelteTia
                         Properties.Settings.Default.Save();
                         this.Close();
                     }
-                    else if (temp["retCode"].ToString() == "18" || temp["retCode"].ToString() == "19") // device reach limit or require admin's approval
+                    else if (jsonObj["retCode"].ToString() == "18" || jsonObj["retCode"].ToString() == "19") // device reach limit or require admin's approval
                     {
                         DialogResult reply = MessageBox.Show(SCSStrings.retcode_device_not_allow, SCSStrings.dialog_title_warning, MessageBoxButtons.YesNo);
                         if (reply == DialogResult.Yes)
@@ -701,7 +701,7 @@ namespace TelteTia
                     }
                     else
                     {
-                        MessageBox.Show("Cannot begin upload, " + temp["retMsg"].ToString());
+                        MessageBox.Show("Cannot begin upload, " + jsonObj["retMsg"].ToString());
                     }
                 }
             }
