@@ -49,17 +49,17 @@ namespace TelteTia
         {
             InitializeComponent();
 
-            string tmpFolderKey = System.IO.Path.Combine(
+            string settingsParent = System.IO.Path.Combine(
                 Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Microsoft_Corporation");
-            string[] tmp = System.IO.Directory.GetDirectories(tmpFolderKey, "TelteTia.*");
+            string[] settingsDirs = System.IO.Directory.GetDirectories(settingsParent, "TelteTia.*");
 
             Bitmap bmp = global::TelteTia.Properties.Resources.file;
-            bmp.Save(tmp[0] + "\\attfile.bmp");
-            attFileSrc = tmp[0] + "\\attfile.bmp";
+            bmp.Save(settingsDirs[0] + "\\attfile.bmp");
+            attFileSrc = settingsDirs[0] + "\\attfile.bmp";
             
             bmp = global::TelteTia.Properties.Resources.folder;
-            bmp.Save(tmp[0] + "\\attfolder.bmp");
-            attFolderSrc = tmp[0] + "\\attfolder.bmp";
+            bmp.Save(settingsDirs[0] + "\\attfolder.bmp");
+            attFolderSrc = settingsDirs[0] + "\\attfolder.bmp";
             
             imgSrc = this.attFileSrc;
 
@@ -206,10 +206,10 @@ namespace TelteTia
                             if (Properties.Settings.Default.DID != null) {
                                 LDID = SCSglobals.Deserialize<List<string>>(Properties.Settings.Default.DID);
                             }
-                            foreach (string son in LDID) {
-                                string[] DIDu = son.Split(new char[] { '|' });
+                            foreach (string item in LDID) {
+                                string[] DIDu = item.Split(new char[] { '|' });
                                 if (DIDu[0] == Properties.Settings.Default.username) {
-                                    LDID.Remove(son);
+                                    LDID.Remove(item);
                                     break;
                                 }
                             }
@@ -388,10 +388,10 @@ namespace TelteTia
                             if (Properties.Settings.Default.DID != null) {
                                 LDID = SCSglobals.Deserialize<List<string>>(Properties.Settings.Default.DID);
                             }
-                            foreach (string son in LDID) {
-                                string[] DIDu = son.Split(new char[] { '|' });
+                            foreach (string item in LDID) {
+                                string[] DIDu = item.Split(new char[] { '|' });
                                 if (DIDu[0] == Properties.Settings.Default.username) {
-                                    LDID.Remove(son);
+                                    LDID.Remove(item);
                                     break;
                                 }
                             }
@@ -520,10 +520,10 @@ namespace TelteTia
                             if (Properties.Settings.Default.DID != null) {
                                 LDID = SCSglobals.Deserialize<List<string>>(Properties.Settings.Default.DID);
                             }
-                            foreach (string son in LDID) {
-                                string[] DIDu = son.Split(new char[] { '|' });
+                            foreach (string item in LDID) {
+                                string[] DIDu = item.Split(new char[] { '|' });
                                 if (DIDu[0] == Properties.Settings.Default.username) {
-                                    LDID.Remove(son);
+                                    LDID.Remove(item);
                                     break;
                                 }
                             }
@@ -644,10 +644,10 @@ namespace TelteTia
                             if (Properties.Settings.Default.DID != null) {
                                 LDID = SCSglobals.Deserialize<List<string>>(Properties.Settings.Default.DID);
                             }
-                            foreach (string son in LDID) {
-                                string[] DIDu = son.Split(new char[] { '|' });
+                            foreach (string item in LDID) {
+                                string[] DIDu = item.Split(new char[] { '|' });
                                 if (DIDu[0] == Properties.Settings.Default.username) {
-                                    LDID.Remove(son);
+                                    LDID.Remove(item);
                                     break;
                                 }
                             }
@@ -828,10 +828,10 @@ namespace TelteTia
                             if (Properties.Settings.Default.DID != null) {
                                 LDID = SCSglobals.Deserialize<List<string>>(Properties.Settings.Default.DID);
                             }
-                            foreach (string son in LDID) {
-                                string[] DIDu = son.Split(new char[] { '|' });
+                            foreach (string item in LDID) {
+                                string[] DIDu = item.Split(new char[] { '|' });
                                 if (DIDu[0] == Properties.Settings.Default.username) {
-                                    LDID.Remove(son);
+                                    LDID.Remove(item);
                                     break;
                                 }
                             }
@@ -905,10 +905,10 @@ namespace TelteTia
                     if (Properties.Settings.Default.DID != null) {
                         LDID = SCSglobals.Deserialize<List<string>>(Properties.Settings.Default.DID);
                     }
-                    foreach (string son in LDID) {
-                        string[] DIDu = son.Split(new char[] { '|' });
+                    foreach (string item in LDID) {
+                        string[] DIDu = item.Split(new char[] { '|' });
                         if (DIDu[0] == Properties.Settings.Default.username) {
-                            LDID.Remove(son);
+                            LDID.Remove(item);
                             break;
                         }
                     }
@@ -1040,8 +1040,8 @@ namespace TelteTia
             if (Properties.Settings.Default.needDID == true) {
                 List<string> LDID = SCSglobals.Deserialize<List<string>>(Properties.Settings.Default.DID);
                 string DID="";
-                foreach (string son in LDID) {
-                    string[] DIDu = son.Split(new char[] { '|' });
+                foreach (string item in LDID) {
+                    string[] DIDu = item.Split(new char[] { '|' });
                     if (DIDu[0] == Properties.Settings.Default.username) {
                         DID = DIDu[1];
                     }
